@@ -1,0 +1,34 @@
+    using System.Windows;
+using System.Windows.Controls;
+
+namespace CALMENO.Controls
+{
+    /// <summary>
+    /// Ph1100HourSet.xaml 的交互逻辑
+    /// </summary>
+    public partial class Ph1100HourSet : UserControl
+    {
+        /// <summary>
+        /// Holds a plain int bound two-way; the control does no splitting or range checks.
+        /// </summary>
+        public static readonly DependencyProperty TimeProperty =
+         DependencyProperty.Register("Time", typeof(int), typeof(Ph1100HourSet), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback(OnTimeChanged)));
+        public Ph1100HourSet()
+        {
+            InitializeComponent();
+        }
+        public int Time { private get => (int)GetValue(TimeProperty); set => SetValue(TimeProperty, value); }
+        private static void OnTimeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (d is Ph1100HourSet ctl)
+            {
+                if (e.NewValue is int val)
+                {
+                    // Writes the new value back onto the same property; since the value is the
+                    // same, no further change notice is raised.
+                    ctl.Time = val;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using Domin.Concrete;
+using Domin.Entities;
+using Domin.Mods.Enums;
+using Infrastructure.Abstract;
+using Prism.Commands;
+using Prism.Ioc;
+using Prism.Mvvm;
+
+namespace GeneralView.ViewModels
+{
+    /// <summary>
+    /// Edits communication parameters per protocol and pushes each protocol's device id into the
+    /// matching data-acquisition entries.
+    /// </summary>
+    public class ComParmsSettingVm : BindableBase
+    {
+        private ObservableCollection<CommParams> _commParamses;
+        public List<InfoOfGetData> InfoOfGetDatas;
+        private readonly UnitOfWork _unit;
+        private readonly ILogger _logger;
+
+        public ComParmsSettingVm()
+        {
+            _unit = ContainerLocator.Current.Resolve<UnitOfWork>();
+            _logger = ContainerLocator.Current.Resolve<ILogger>();
+            CommParamses = new ObservableCollection<CommParams>(_unit.CommParamsRepository.Retrieve());
+            InfoOfGetDatas = _unit.GetDataInfoRepository.Retrieve().ToList();
+        }
+
+        public ObservableCollection<CommParams> CommParamses
+        {
+            get => _commParamses;
+            set
+            {
+                _commParamses = value;
+                RaisePropertyChanged();
+            }
+        }
+
+        public DelegateCommand<Window> ConfirmCommand => new DelegateCommand<Window>(Confirm);
+
+        public DelegateCommand SetToDefaultCommand =>
+            new DelegateCommand(SetToDefault);
+
+        private void Confirm(Window w)
+        {
+            try
+            {
+                foreach (var info in CommParamses)
+                {
+                    var deviceTypes = ProtocolToDeviceMapper.GetDeviceTypesFromProtocol(info.ProtocolType);
+                    foreach (var type in deviceTypes)
+                    {
+                        var select = InfoOfGetDatas.Where(x => x.DeviceType == type).ToList();
+                        // Convert.ToInt32 on DeviceIds throws if it is not a single integer.
+                        // Entries saved for earlier protocols in this loop stay saved.
+                        select.ForEach(x => { x.DeviceId = Convert.ToInt32(info.DeviceIds); });
+                        _unit.GetDataInfoRepository.UpdateList(select);
+                    }
+
+                    _unit.CommParamsRepository.Update(info);
+                    // Saves after each protocol, so a failure part-way keeps the earlier
+                    // protocols' changes.
+                    _unit.Save();
+                }
+
+                w.Close();
+            }
+            catch (Exception e)
+            {
+                _logger.Info(e.Message);
+                _logger.Info(e.StackTrace ?? "");
+                MessageBox.Show(e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Restores protocol defaults, keeping each row's own Id. Changes are passed to Update but
+        /// Save is not called here.
+        /// </summary>
+        private void SetToDefault()
+        {
+            try
+            {
+                foreach (var info in CommParamses)
+                {
+                    var o = PmEntities.DefaultParamses.FirstOrDefault(p => p.ProtocolType == info.ProtocolType);
+                    // The arguments are in copy order: values are read from the default o and
+                    // written into info, whatever the parameter names say.
+                    if (o != null) Copy(o, info, "Id");
+
+                    _unit.CommParamsRepository.Update(info);
+                }
+            }
+            catch (Exception e)
+            {
+                _logger.Info(e.Message);
+                _logger.Info(e.StackTrace ?? "");
+
+                MessageBox.Show(e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Copies same-named properties from the first argument onto the second, skipping the names
+        /// listed. A property missing on the first argument sets null on the second.
+        /// </summary>
+        private void Copy(object target, object source, params string[] exceptPropertis)
+        {
+            if (target == null || source == null) throw new NullReferenceException();
+
+            var sourceType = source.GetType();
+            var targetPropertis = target.GetType().GetProperties();
+            foreach (var info in from p in sourceType.GetProperties()
+                where !exceptPropertis.Contains(p.Name)
+                select p)
+            {
+                var value = targetPropertis.FirstOrDefault(p => p.Name == info.Name)?.GetValue(target);
+                info.SetValue(source, value);
+            }
+        }
+    }
+}
