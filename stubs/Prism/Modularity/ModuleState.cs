@@ -1,0 +1,9 @@
+// Stands in for Prism.Modularity.ModuleState (Prism is not served here).
+namespace Prism.Modularity
+{
+    public enum ModuleState
+    {
+        NotStarted,
+        Initialized
+    }
+}
