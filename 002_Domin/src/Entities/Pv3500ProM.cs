@@ -31,20 +31,20 @@ namespace Domin.Entities
                 // default.
                 if (WorkState == 2 || WorkState == 3 || WorkState == 4 || WorkState == 6)
                 {
-                    animationParam.LoadCur = CurState.Drovid;
+                    animationParam.LoadCur = CurState.Charge;
                 }
 
                 // Units rated at 20000 or 3000 and running software newer than 20000 take this
-                // branch in Grid-Tie, ByPass or Grid charging. The AC flow is then forced to None
+                // branch in Grid-Tie, ByPass or Grid charging. The AC flow is then forced to Discharge
                 // whatever PGrid reads. For other units this only happens in state 6 (next
                 // branch).
                 if ((RatedPower == 20000 || RatedPower == 3000) && (WorkState == 3 || WorkState == 4 || WorkState == 6) && SoftwareVersion > 20000)
                 {
-                    animationParam.AcCur = CurState.None;
+                    animationParam.AcCur = CurState.Discharge;
                 }
                 else if (WorkState == 6)
                 {
-                    animationParam.AcCur = CurState.None;
+                    animationParam.AcCur = CurState.Discharge;
                 }
                 else
                 {
@@ -52,20 +52,20 @@ namespace Domin.Entities
                     // branch runs and AcCur keeps its default.
                     if (PGrid > 0)
                     {
-                        animationParam.AcCur = CurState.Drovid;
+                        animationParam.AcCur = CurState.Charge;
                     }
 
                     if (PGrid < 0)
                     {
-                        animationParam.AcCur = CurState.None;
+                        animationParam.AcCur = CurState.Discharge;
                     }
                 }
 
-                // In Grid charging (state 6) the battery flow is always None, before the current
+                // In Grid charging (state 6) the battery flow is always Charge, before the current
                 // is looked at.
                 if (WorkState == 6)
                 {
-                    animationParam.BattCur = CurState.None;
+                    animationParam.BattCur = CurState.Charge;
                 }
                 else
                 {
@@ -74,20 +74,20 @@ namespace Domin.Entities
                     // default in place.
                     if (BattCurrent > 0)
                     {
-                        animationParam.BattCur = CurState.None;
+                        animationParam.BattCur = CurState.Charge;
                     }
 
                     if (BattCurrent < 0)
                     {
-                        animationParam.BattCur = CurState.Drovid;
+                        animationParam.BattCur = CurState.Discharge;
                     }
 
                     // This check runs last so that it overrides the two above. It only changes the
                     // result when both PGrid and BattCurrent are zero, for example PGrid 0 and
-                    // BattCurrent 0 give None.
+                    // BattCurrent 0 give Charge.
                     if (PGrid == 0 && BattCurrent == 0)
                     {
-                        animationParam.BattCur = CurState.None;
+                        animationParam.BattCur = CurState.Charge;
                     }
                 }
 
@@ -95,7 +95,7 @@ namespace Domin.Entities
                 // default.
                 if (ChargerPower != 0)
                 {
-                    animationParam.PvCur = CurState.None;
+                    animationParam.PvCur = CurState.Discharge;
                 }
 
                 // The new state is published only after every rule has run. If an exception is
