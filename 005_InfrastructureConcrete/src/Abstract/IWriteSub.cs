@@ -1,0 +1,9 @@
+namespace Infrastructure.Abstract
+{
+    /// <summary>
+    /// Marks the view models of the write dialogs.
+    /// </summary>
+    public interface IWriteSub
+    {
+    }
+}

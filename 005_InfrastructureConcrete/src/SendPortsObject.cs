@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace Infrastructure
+{
+    /// <summary>
+    /// A device read on a port.
+    /// </summary>
+    public class SendPortsObject : PubSubEvent<PortsObject>
+    {
+    }
+}
