@@ -27,7 +27,7 @@ namespace Domin.Abstract
         [Column(Order = 1)]
         public DateTime RecordTime { get; set; }
 
-        private VarDevicePartsStates _devicesStates;
+        private VarDevicePartsStates _devicesStates = new VarDevicePartsStates();
         [NotMapped]
         public VarDevicePartsStates DevicesStates
         {

@@ -72,7 +72,7 @@ namespace Domin.Concrete
         /// <returns></returns>
         public T Retrieve(int id)
         {
-            return _dbSet.Find(id);
+            return _dbSet.Find(Key(id));
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Domin.Concrete
         /// <param name="id"></param>
         public void Delete(int id)
         {
-            T entityToDelete = _dbSet.Find(id);
+            T entityToDelete = _dbSet.Find(Key(id));
             // An unknown id is ignored and nothing is saved.
             if (entityToDelete != null)
             {
@@ -140,6 +140,14 @@ namespace Domin.Concrete
             _context.SaveChanges();
         }
 
+
+        /// <summary>
+        /// Find takes the key only in the type of the Id property, which is long for most tables.
+        /// </summary>
+        private static object Key(int id)
+        {
+            return System.Convert.ChangeType(id, typeof(T).GetProperty("Id").PropertyType);
+        }
 
         /// <summary>
         /// 删除数据，不保存

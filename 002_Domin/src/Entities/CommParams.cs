@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.IO.Ports;
-using Domin.ImplClasses.Modbus;
 using Domin.Mods;
 using Prism.Mvvm;
 using System;

@@ -1,7 +1,6 @@
 using CALMENO.Controls.Mods;
 using Infrastructure;
 using Infrastructure.Attributes;
-using Infrastructure.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;

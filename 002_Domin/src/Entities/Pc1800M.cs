@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using CALMENO.Controls.Mods;
-using CC;
 using Domin.Abstract;
 using Domin.Mods;
 using Infrastructure;
@@ -203,10 +202,10 @@ namespace Domin.Entities
                 {
                     if (int.TryParse(AccumulatedMinute?.ToString(), out var m))
                     {
-                        // The TimeSpan(days, hours, minutes) constructor normalizes overflow, so 1
+                        // The TimeSpan(days, hours, minutes, seconds) constructor normalizes overflow, so 1
                         // day, 25 hours and 0 minutes prints as "2.01:00:00". If any of the three
                         // parts is missing, AccumulatedTime keeps its old text.
-                        AccumulatedTime = new TimeSpan(d, h, m).ToString();
+                        AccumulatedTime = new TimeSpan(d, h, m, 0).ToString();
                     }
                 }
             }

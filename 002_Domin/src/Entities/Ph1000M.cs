@@ -1029,13 +1029,13 @@ namespace Domin.Entities
         /// The high half is combined with TotalRechargeEnergyLow in Parse. On its own it is not a
         /// kWh value despite the display format.
         /// </summary>
-        [Modbus(25245, dataConvertRatio: 1, readOnly: true)]
+        [Modbus(25245, dataConvertRatio: 1, readOnly: false)]
         [Display(Name = "Total Recharge Energy high")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} KWH")]
         public int? TotalRechargeEnergyHigh { get; set; }
 
-        [Modbus(25246, dataConvertRatio: 1, readOnly: true)]
+        [Modbus(25246, dataConvertRatio: 1, readOnly: false)]
         [Display(Name = "Total Recharge Energy low")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} KWH")]
@@ -1059,13 +1059,13 @@ namespace Domin.Entities
         }
 
 
-        [Modbus(25247, dataConvertRatio: 1, readOnly: true)]
+        [Modbus(25247, dataConvertRatio: 1, readOnly: false)]
         [Display(Name = "Total Discharge Energy high")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} KWH")]
         public int? TotalDischargeEnergyHigh { get; set; }
 
-        [Modbus(25248, dataConvertRatio: 1, readOnly: true)]
+        [Modbus(25248, dataConvertRatio: 1, readOnly: false)]
         [Display(Name = "Total Discharge Energy low")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} KWH")]
@@ -1087,13 +1087,13 @@ namespace Domin.Entities
 
 
 
-        [Modbus(25251, dataConvertRatio: 1, readOnly: true)]
+        [Modbus(25251, dataConvertRatio: 1, readOnly: false)]
         [Display(Name = "Total Sell Energy high")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} KWH")]
         public int? TotalSellEnergyHigh { get; set; }
 
-        [Modbus(25252, dataConvertRatio: 1, readOnly: true)]
+        [Modbus(25252, dataConvertRatio: 1, readOnly: false)]
         [Display(Name = "Total Sell Energy low")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} KWH")]
@@ -1114,13 +1114,13 @@ namespace Domin.Entities
         }
 
 
-        [Modbus(25257, dataConvertRatio: 1, readOnly: true)]
+        [Modbus(25257, dataConvertRatio: 1, readOnly: false)]
         [Display(Name = "Total Generate Energy  high")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} KWH")]
         public int? TotalGenerateEnergyHigh { get; set; }
 
-        [Modbus(25258, dataConvertRatio: 1, readOnly: true)]
+        [Modbus(25258, dataConvertRatio: 1, readOnly: false)]
         [Display(Name = "Total Generate Energy  low")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} KWH")]

@@ -150,7 +150,7 @@ namespace Domin.Entities
                 // example, high 12 and low 345 give "12345 KWH". Both are short values, so the
                 // arithmetic is done in int.
                 AccumulatedPVPower = $"{AccumulatedPVPowerHigh * 1000 + AccumulatedPVPowerLow} KWH";
-                AccumulatedTime = new TimeSpan(AccumulatedDay, AccumulatedHour, AccumulatedMinute).ToString();
+                AccumulatedTime = new TimeSpan(AccumulatedDay, AccumulatedHour, AccumulatedMinute, 0).ToString();
                 ChgErrorMessageStr = Infrastructure.Helper.ModbusValueConvter((int?)ChgErrorMessage, ChgErrorMessageArr, true);
                 ChgWarningMessageStr = Infrastructure.Helper.ModbusValueConvter((int?)ChgWarningMessage, ChgWarnMessageArr, true);
             }
@@ -443,7 +443,7 @@ namespace Domin.Entities
         /// <summary>
         /// pgrid
         /// </summary>
-        [Modbus(25214)]
+        [Modbus(25214, 1, true)]
         public short PGrid { get; set; }
         /// <summary>
         /// pload
@@ -591,7 +591,7 @@ namespace Domin.Entities
         /// <summary>
         /// battery current
         /// </summary>
-        [Modbus(25274)]
+        [Modbus(25274, 1, true)]
         public short BattCurrent { get; set; }
         /// <summary>
         /// battery SOC

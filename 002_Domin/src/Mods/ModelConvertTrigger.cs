@@ -1,11 +1,12 @@
 namespace Domin.Mods
 {
     /// <summary>
-    /// NoTriger is 0, so a default-initialized trigger means no conversion.
+    /// None is 0, so a default-initialized trigger means no conversion.
     /// </summary>
     public enum ModelConvertTrigger
     {
-        NoTriger,
-        Ph1000Test
+        None,
+        AutoTest_Ph1000_Run,
+        Auto
     }
 }

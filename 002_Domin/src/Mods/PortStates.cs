@@ -8,11 +8,11 @@ namespace Domin.Mods
         /// <summary>
         /// 禁用
         /// </summary>
-        Disuse,
+        Disabled,
         /// <summary>
         /// 在探测设备
         /// </summary>
-        Scan,
+        Scanning,
         /// <summary>
         /// 工作中
         /// </summary>

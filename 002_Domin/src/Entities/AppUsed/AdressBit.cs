@@ -1,3 +1,5 @@
+using Domin.Mods.AppUsed;
+
 namespace Domin.Entities.AppUsed
 {
 
@@ -9,6 +11,20 @@ namespace Domin.Entities.AppUsed
         public byte Type { get; set; }
         public int Bit { get; set; }
         public string Name { get; set; }
+
+        /// <summary>
+        /// Entity Framework and the grid editor create rows empty.
+        /// </summary>
+        public AdressBit()
+        {
+        }
+
+        public AdressBit(RegisterType type, int bit, string name)
+        {
+            Type = (byte)type;
+            Bit = bit;
+            Name = name;
+        }
 
     }
 
