@@ -42,8 +42,8 @@ public class ModelConverter : IModelConverter
             return;
         switch (Trigger)
         {
-            case ModelConvertTrigger.EnterMode:
-                // Only Ph1000M devices are announced; any other model in EnterMode is ignored.
+            case ModelConvertTrigger.AutoTest_Ph1000_Run:
+                // Only Ph1000M devices are announced; any other model in this mode is ignored.
                 if (device is Ph1000M model)
                 {
                     _aggregator.GetEvent<SentPh1000TestMod>().Publish(model);
