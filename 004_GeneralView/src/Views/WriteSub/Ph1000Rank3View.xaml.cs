@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace GeneralView.Views.WriteSub
+{
+    /// <summary>
+    /// Ph1000Rank3View.xaml 的交互逻辑
+    /// </summary>
+    public partial class Ph1000Rank3View : Window
+    {
+        public Ph1000Rank3View()
+        {
+            InitializeComponent();
+        }
+    }
+}
