@@ -96,6 +96,10 @@ namespace GeneralView.ViewModels
 
                     _unit.CommParamsRepository.Update(info);
                 }
+
+                // Most CommParams properties raise no change notification: a new collection makes
+                // the grid show the restored values.
+                CommParamses = new ObservableCollection<CommParams>(CommParamses);
             }
             catch (Exception e)
             {

@@ -201,6 +201,8 @@ namespace GeneralView.ViewModels
                 if (ClearAll)
                 {
                     data.ClearRepository(_dataStore.ToList());
+                    // Deleted rows leave the store, so a later clear does not delete them again.
+                    _dataStore.Clear();
                     Distingguish.Clear();
                     // An empty selection makes ChangeDistinguish return null, so DeviceData
                     // becomes null.
@@ -209,14 +211,15 @@ namespace GeneralView.ViewModels
                 else
                 {
                     data.ClearRepository(DeviceData?.ToList());
+                    // The shown rows are emptied before the next group is selected.
+                    foreach (var i in DeviceData ?? new ObservableCollection<T>()) _dataStore.Remove(i);
+                    DeviceData?.Clear();
                     if (!string.IsNullOrEmpty(SelectedDisting) && Distingguish.Contains(SelectedDisting))
                     {
                         Distingguish.Remove(SelectedDisting);
                         SelectedDisting = Distingguish.FirstOrDefault();
                     }
                 }
-
-                if (DeviceData != null && DeviceData.Any()) DeviceData.Clear();
             }
             catch (Exception e)
             {

@@ -39,6 +39,8 @@ namespace GeneralView.ViewModels
             _logger = new Logger();
         }
 
+        public string UserName => _name;
+
         public string Pwd
         {
             get => _pwd;

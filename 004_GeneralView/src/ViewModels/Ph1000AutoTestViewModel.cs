@@ -264,9 +264,9 @@ namespace GeneralView.ViewModels
                                                                         && int.TryParse(dic[0x62FD], out int rVal) &&
                                                                         int.TryParse(dic[0x62FE], out int rTime))
                             {
-                                result.ThreValue = $"{tVal * resnum} {unit}";
+                                result.ThreValue = $"{tVal * resnum:0.##} {unit}";
                                 result.ThreTime = $"{tTime} ms";
-                                result.ReadingValue = $"{rVal * resnum} {unit}";
+                                result.ReadingValue = $"{rVal * resnum:0.##} {unit}";
                                 result.ReadingTime = $"{rTime} ms";
                                 result.Result = _testResults[device.TestStatus];
                             }

@@ -13,7 +13,13 @@ namespace GeneralView.Views
             InitializeComponent();
             // Owned by the main window, so it stays above it and closes with it.
             this.Owner = Application.Current.MainWindow;
-            this.DataContext = new AppParamSetVm();
+            var vm = new AppParamSetVm();
+            // The view model sets IsWinClose once the settings are saved.
+            vm.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(AppParamSetVm.IsWinClose) && vm.IsWinClose) Close();
+            };
+            this.DataContext = vm;
         }
     }
 }

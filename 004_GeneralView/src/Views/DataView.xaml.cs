@@ -1,5 +1,6 @@
 using Infrastructure;
 using System;
+using System.Windows;
 using System.Windows.Controls;
 using Prism.Ioc;
 using Prism.Events;
@@ -18,6 +19,13 @@ namespace GeneralView.Views
 
             // Each type delivered through this event rebuilds the grid's columns.
             ContainerLocator.Current.Resolve<IEventAggregator>().GetEvent<ViewModelDeliveryToView>().Subscribe(GetModType);
+        }
+
+        // The view model is a DataViewModel<T> of any T; once loaded it delivers T, which builds
+        // the columns.
+        private void DataView_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((dynamic)DataContext).ViewLoadedCommand.Execute(null);
         }
 
         private void GetModType(Type obj)

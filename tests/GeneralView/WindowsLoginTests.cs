@@ -1,0 +1,34 @@
+using Domin.Abstract;
+using GeneralView.ViewModels;
+using Prism.Ioc;
+using Services.Concrete;
+using Tests.TestSupport;
+using Xunit;
+
+namespace Tests.GeneralView
+{
+    /// <summary>
+    /// The login window logs in the user its view model was given, with the password typed.
+    /// </summary>
+    [Collection("Database")]
+    public class WindowsLoginTests
+    {
+        [Fact]
+        public void AWrongPasswordShowsTheErrorAndKeepsTheUser()
+        {
+            var c = TestContainer.Ensure();
+            TestDatabase.Fresh();
+            var users = new UserStore(c);
+            c.RegisterInstance<IUserStore>(users);
+            var vm = new LoginVm(3);
+
+            vm.Pwd = "admin";
+            vm.ConfirmCommand.Execute(null);
+            Assert.Equal(("Incorrect account or password", "User"), (vm.Err, users.GetCurrentUser().UserName));
+
+            vm.Pwd = "must";
+            vm.ConfirmCommand.Execute(null);
+            Assert.Equal(("Admin", "Admin"), (vm.UserName, users.GetCurrentUser().UserName));
+        }
+    }
+}
