@@ -4,12 +4,16 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
+using Domin.Abstract;
 using Domin.Concrete;
 using Domin.Entities;
 using Infrastructure.Abstract;
+using Infrastructure.Concrete;
 using Prism.Ioc;
 using Prism.Modularity;
 using Prism.Unity;
+using Services.Abstract;
+using Services.Concrete;
 
 namespace SolarMonitor
 {
@@ -23,6 +27,22 @@ namespace SolarMonitor
             base.ConfigureModuleCatalog(moduleCatalog);
         }
 
+        /// <summary>
+        /// Singletons throughout: the callers share the database context, the current user, the
+        /// converter's trigger and the port service's readers.
+        /// </summary>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterSingleton<UnitOfWork>();
+            containerRegistry.RegisterSingleton<ILogger, Logger>();
+            containerRegistry.RegisterSingleton<IModbusDataHandler, ModbusDataHandler>();
+            containerRegistry.RegisterSingleton<IPortCommService, PortCommService>();
+            containerRegistry.RegisterSingleton<IUserStore, UserStore>();
+            containerRegistry.RegisterSingleton<IModelConverter, ModelConverter>();
+            containerRegistry.RegisterSingleton<IExtractor, Extractor>();
+            containerRegistry.RegisterSingleton<ISpecificExport, SpecificExporter>();
+        }
+
         protected override Window CreateShell()
         {
             return Container.Resolve<ShellView>();
@@ -33,10 +53,6 @@ namespace SolarMonitor
             base.OnInitialized();
             _uw = Container.Resolve<UnitOfWork>();
             _logger = Container.Resolve<ILogger>();
-            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            // Set before the database query below, so "|DataDirectory|" in a connection string
-            // resolves to the executable's folder.
-            AppDomain.CurrentDomain.SetData("DataDirectory", baseDirectory);
             Current.DispatcherUnhandledException += Current_DispatcherUnhandledException;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             GetDataBaseThemeSetToApp();
@@ -71,12 +87,17 @@ namespace SolarMonitor
                     Current.Shutdown();
                     return;
                 }
+                string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                // Set before base.OnStartup, whose CreateShell makes the first database query, so
+                // "|DataDirectory|" in the connection string resolves to the executable's folder.
+                AppDomain.CurrentDomain.SetData("DataDirectory", baseDirectory);
                 base.OnStartup(e);
             }
             catch (Exception ex)
             {
-                _logger.Info(ex.Message);
-                _logger.Info(ex.StackTrace);
+                // _logger is assigned in OnInitialized, so it is still null when start-up fails earlier.
+                _logger?.Info(ex.Message);
+                _logger?.Info(ex.StackTrace);
                 MessageBox.Show(ex.Message);
                 Current.Shutdown();
             }

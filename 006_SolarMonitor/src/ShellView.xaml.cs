@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -7,7 +8,6 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Regions;
-using Services.Models;
 
 namespace SolarMonitor
 {
@@ -24,6 +24,20 @@ namespace SolarMonitor
             // Must follow InitializeComponent, which creates these named controls.
             vm.SetUsedControl(MainControl, ResultPopup, this);
             ErrPopup.CustomPopupPlacementCallback=new CustomPopupPlacementCallback(PlacePopup);
+            vm.PropertyChanged += Vm_PropertyChanged;
+        }
+
+        /// <summary>
+        /// InverterRun true, false and null select the states InverterOn, inverterOff and
+        /// Inverter_Null of the layout grid.
+        /// </summary>
+        private void Vm_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "InverterRun")
+            {
+                bool? run = ((ShellViewModule)sender).InverterRun;
+                VisualStateManager.GoToElementState(LayoutRoot, run == true ? "InverterOn" : run == false ? "inverterOff" : "Inverter_Null", false);
+            }
         }
 
         private void ButtonBase_OnClick(object sender, RoutedEventArgs e)

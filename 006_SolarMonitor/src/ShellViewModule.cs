@@ -246,6 +246,10 @@ namespace SolarMonitor
             try
             {
                 _user.UserChanged += User_UserChanged;
+                // Writes published by the dialogs are queued on the courier of the named port; its
+                // reader sends them before the next read.
+                _ea.GetEvent<SendCommandToStorage>().Subscribe(kv =>
+                    kv.Value.ForEach(w => Couriers.FirstOrDefault(p => p.PortName == kv.Key)?.Commands.Enqueue(w)));
                 _mainWorker.DoWork += MainWorker_DoWork;
                 _timer.Interval = TimeSpan.FromSeconds(Settings.Default.LoopInterval);
                 _autoSaveTimer.Interval = TimeSpan.FromSeconds(_runMode ?
@@ -1993,7 +1997,7 @@ namespace SolarMonitor
                 {
                     pdfPath = Path.Combine(AppContext.BaseDirectory, "Pdf", "SolarPowerMonitor introduction.pdf");
                 }
-                Process.Start(pdfPath);
+                Process.Start(new ProcessStartInfo(pdfPath) { UseShellExecute = true });
             }
             catch (Exception e)
             {
