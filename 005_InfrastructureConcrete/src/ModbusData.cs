@@ -224,16 +224,17 @@ namespace Infrastructure.Concrete
                                 if (attr.IsSigned)
                                 {
                                     // Parsing base 16 into Int16 reads two's complement, so "FFFE"
-                                    // gives -2. ChangeType needs the non-nullable type.
+                                    // gives -2. ChangeType needs the non-nullable type. The rounding
+                                    // drops the binary error of the scaling (141 * 0.1 is 14.1).
                                     var newValue = Convert.ChangeType(
-                                    Convert.ToInt16(returnValue[attr.Address - address], 16) * attr.Coefficient,
+                                    Math.Round(Convert.ToInt16(returnValue[attr.Address - address], 16) * attr.Coefficient, 10),
                                         Nullable.GetUnderlyingType(propType) ?? propType);
                                     prop.SetValue(device, newValue, null);
                                 }
                                 else
                                 {
                                     var newValue = Convert.ChangeType(
-                                    Convert.ToUInt16(returnValue[attr.Address - address], 16) * attr.Coefficient,
+                                    Math.Round(Convert.ToUInt16(returnValue[attr.Address - address], 16) * attr.Coefficient, 10),
                                         Nullable.GetUnderlyingType(propType) ?? propType);
                                     prop.SetValue(device, newValue, null);
                                 }

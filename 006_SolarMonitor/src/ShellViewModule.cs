@@ -370,6 +370,9 @@ namespace SolarMonitor
                 }
 
                 previousCouriers = new HashSet<Courier>(currentCouriers);
+                // Paced like the readers: a loop without a pause holds a core and keeps enumerating
+                // Couriers while the UI thread adds or removes ports.
+                Thread.Sleep(50);
             }
         }
 

@@ -35,7 +35,7 @@ namespace Tests.Infrastructure
         {
             TestContainer.Ensure();
             _modbus = new ModbusData(new SerialPort(_device.PortName, 9600));
-            _device.Registers[100] = 250;
+            _device.Registers[100] = 141;
             _device.Registers[101] = 0xFFFE;
             _device.Registers[200] = 0xFFFE;
             _device.Registers[201] = 0xFF9C;
@@ -52,7 +52,7 @@ namespace Tests.Infrastructure
         {
             var s = _modbus.ReadData<Sample>(Segments);
 
-            Assert.Equal(25.0, s.Voltage.Value, 6);
+            Assert.Equal(14.1, s.Voltage);
             Assert.Equal((short)-2, s.Current);
             Assert.Equal(65534, s.Energy);
             Assert.Equal(-1.0, s.Temperature.Value, 6);

@@ -126,10 +126,10 @@ namespace Domin.Entities
         [Modbus(31004, 0.1)]
         [NotMapped]
         public double FloatChargeVoltage { get; set; }
-        /// 批量电流
+        /// 批量电流; an int, as the setting dialog's options are, so its combo box finds the value
         [Modbus(31005)]
         [NotMapped]
-        public ushort BulkCurrent { get; set; }
+        public int BulkCurrent { get; set; }
         /// 蜂鸣器
         [Modbus(31006)]
         [NotMapped]

@@ -2,6 +2,7 @@ using Domin.Entities.AppUsed;
 using Domin.Mods;
 using Domin.Mods.AppUsed;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.Entity;
 using SQLite.CodeFirst;
 
@@ -147,9 +148,9 @@ namespace Domin.Entities
             new InfoOfGetData(DeviceType.Ph1100,4,10201,13,true),
             new InfoOfGetData(DeviceType.Ph1100,4,10301,1,true)
         });
-        // The communication defaults come from the shared PmEntities.DefaultParamses collection,
-        // so any change to that collection also changes what a new database gets here.
-        context.Set<CommParams>().AddRange(PmEntities.DefaultParamses);
+        // The communication defaults are copies of PmEntities.DefaultParamses, so editing the stored
+        // rows leaves the defaults that "Set to default" restores untouched.
+        context.Set<CommParams>().AddRange(PmEntities.DefaultParamses.Select(p => Infrastructure.Helper.Copy(p)));
         // The base call comes after every AddRange, so any seeding the base class does sees the
         // rows staged above.
         base.Seed(context);

@@ -51,11 +51,13 @@ public class PortCommService : IPortCommService
     /// <summary>
     ///     Tries the enabled protocols in order and stops at the first one with an answering id. The
     ///     answering ids become the courier's devices, all of the one type told from the protocol and
-    ///     the first answer; with no answer the courier stays Scanning.
+    ///     the first answer; with no answer the courier stays Scanning. Ph1100 goes last: its scan
+    ///     block 20001-20005 lies inside the 18 series' 20000-20016, at the same default id and baud
+    ///     rate, so an 18-series device would otherwise be taken for a Ph1100.
     /// </summary>
     public void Scan(Courier c, IEnumerable<CommParams> commParamses)
     {
-        foreach (CommParams p in commParamses)
+        foreach (CommParams p in commParamses.OrderBy(q => q.ProtocolType == ProtocolType.Ph1100))
         {
             try
             {
