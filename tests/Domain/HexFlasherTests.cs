@@ -16,7 +16,7 @@ namespace Tests.Domain
         public void FlashHexEntersUpgradeModeThenSendsEveryFrame()
         {
             TestContainer.Ensure();
-            MessageBoxStandIn.Install();
+            WpfStandIn.Install();
             using var device = new ModbusDevice(4);
             var received = new ConcurrentQueue<byte[]>();
             device.OtherFrames = f => { received.Enqueue(f); return new byte[] { 4, 0x0A, 0x30, 0, 0, 0 }; };
