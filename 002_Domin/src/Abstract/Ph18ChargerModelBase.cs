@@ -7,7 +7,7 @@ namespace Domin.Abstract
 {
     /// <summary>
     /// The 18-series map with the solar charger: charger identity and calibration 10001-10008 and
-    /// charger status 15201-15221, named and scaled as in Pv3500ProM. Like its base it has no
+    /// charger status 15201-15221, as Pv3500ProM and Ph1800M read it. Like its base it has no
     /// DbSet, so each derived model keeps its own table.
     /// </summary>
     public abstract class Ph18ChargerModelBase : Ph18SeriesModelBase

@@ -6,8 +6,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Domin.Abstract
 {
     /// <summary>
-    /// Register map shared by the 18-series inverters (Ph1800M, Ep180010414M, Cdy10414M), named
-    /// and scaled as in Pv3500ProM: inverter settings 20001-20016 and 20101-20143, inverter status
+    /// Register map shared by the 18-series inverters (Pv3500ProM, Ph1800M, Ep180010414M,
+    /// Cdy10414M): inverter settings 20001-20016 and 20101-20143, inverter status
     /// 25201-25275, and the battery settings 10103-10111. It has no DbSet, so Entity Framework
     /// maps its properties into the table of each derived model.
     /// </summary>
