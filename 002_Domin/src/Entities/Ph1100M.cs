@@ -551,6 +551,180 @@ namespace Domin.Entities
         public double? DailyDischargeEnergy { get; set; }
         #endregion
 
+        #region IV curve
+        /// <summary>
+        /// The IV scan the chart draws: 14 points, each a voltage (0.1 V, as Ph1000M.Pv1Voltage)
+        /// followed by its current (0.01 A, as Ph1000M.Pv1Current), 25301-25328.
+        /// </summary>
+        [Modbus(25301, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV1 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv1Voltage { get; set; }
+
+        [Modbus(25302, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV1 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv1Current { get; set; }
+
+        [Modbus(25303, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV2 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv2Voltage { get; set; }
+
+        [Modbus(25304, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV2 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv2Current { get; set; }
+
+        [Modbus(25305, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV3 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv3Voltage { get; set; }
+
+        [Modbus(25306, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV3 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv3Current { get; set; }
+
+        [Modbus(25307, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV4 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv4Voltage { get; set; }
+
+        [Modbus(25308, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV4 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv4Current { get; set; }
+
+        [Modbus(25309, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV5 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv5Voltage { get; set; }
+
+        [Modbus(25310, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV5 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv5Current { get; set; }
+
+        [Modbus(25311, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV6 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv6Voltage { get; set; }
+
+        [Modbus(25312, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV6 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv6Current { get; set; }
+
+        [Modbus(25313, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV7 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv7Voltage { get; set; }
+
+        [Modbus(25314, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV7 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv7Current { get; set; }
+
+        [Modbus(25315, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV8 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv8Voltage { get; set; }
+
+        [Modbus(25316, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV8 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv8Current { get; set; }
+
+        [Modbus(25317, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV9 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv9Voltage { get; set; }
+
+        [Modbus(25318, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV9 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv9Current { get; set; }
+
+        [Modbus(25319, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV10 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv10Voltage { get; set; }
+
+        [Modbus(25320, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV10 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv10Current { get; set; }
+
+        [Modbus(25321, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV11 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv11Voltage { get; set; }
+
+        [Modbus(25322, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV11 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv11Current { get; set; }
+
+        [Modbus(25323, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV12 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv12Voltage { get; set; }
+
+        [Modbus(25324, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV12 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv12Current { get; set; }
+
+        [Modbus(25325, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV13 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv13Voltage { get; set; }
+
+        [Modbus(25326, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV13 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv13Current { get; set; }
+
+        [Modbus(25327, dataConvertRatio: 0.1, readOnly: true)]
+        [Display(Name = "IV14 Voltage")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} V")]
+        public double? Iv14Voltage { get; set; }
+
+        [Modbus(25328, dataConvertRatio: 0.01, readOnly: true)]
+        [Display(Name = "IV14 Current")]
+        [NotMapped]
+        [DisplayFormat(DataFormatString = "{0} A")]
+        public double? Iv14Current { get; set; }
+        #endregion
+
         #endregion
     }
 }
