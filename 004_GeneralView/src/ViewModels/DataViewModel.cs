@@ -230,8 +230,8 @@ namespace GeneralView.ViewModels
         }
 
         /// <summary>
-        /// Filter results are cached per value and never dropped, so a group comes back from the
-        /// cache after its rows have been cleared.
+        /// Filter results are cached per value and never dropped; Clear empties the cached group
+        /// it deletes, and a cleared group leaves the option list.
         /// </summary>
         private ObservableCollection<T> ChangeDistinguish(string changeToValue, ObservableCollection<T> restoredData,
             PropertyInfo distingInfo)
