@@ -20,15 +20,18 @@ namespace Tests.GeneralView
             TestDatabase.Fresh();
             var users = new UserStore(c);
             c.RegisterInstance<IUserStore>(users);
+            int changed = 0;
+            users.UserChanged += (s, e) => changed++;
             var vm = new LoginVm(3);
+            Assert.Equal(new[] { "User", "PowerUser", "Admin" }, users.GetUsersName());
 
             vm.Pwd = "admin";
             vm.ConfirmCommand.Execute(null);
-            Assert.Equal(("Incorrect account or password", "User"), (vm.Err, users.GetCurrentUser().UserName));
+            Assert.Equal(("Incorrect account or password", "User", 0), (vm.Err, users.GetCurrentUser().UserName, changed));
 
             vm.Pwd = "must";
             vm.ConfirmCommand.Execute(null);
-            Assert.Equal(("Admin", "Admin"), (vm.UserName, users.GetCurrentUser().UserName));
+            Assert.Equal(("Admin", "Admin", 1), (vm.UserName, users.GetCurrentUser().UserName, changed));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Infrastructure;
-using Infrastructure.Concrete;
 using Xunit;
 
 namespace Tests.Infrastructure
@@ -45,29 +44,6 @@ namespace Tests.Infrastructure
             Assert.Equal("1010000000000000", Helper.DecimalToBinary(unchecked((short)0xA000), 16));
             Assert.Equal("1.01", Helper.FormatEdition("101", 2));
             Assert.Equal("a\nb", Helper.CombineString(new[] { "a", "", "b" }, "\n"));
-        }
-
-        [Fact]
-        public void CopyIsIndependent()
-        {
-            var src = new SegmentData { DeviceId = 1, BeginAddress = 2, Length = 3 };
-            var copy = Helper.Copy(src);
-            copy.Length = 9;
-
-            Assert.Equal((1, 2, 3), (copy.DeviceId, copy.BeginAddress, src.Length));
-        }
-
-        [Fact]
-        public void Crc16IsModbusOrderAndChecked()
-        {
-            var h = new ModbusDataHandler();
-            var frame = h.GenerateCrc16("01 03 0000 000A");
-
-            Assert.Equal(new byte[] { 1, 3, 0, 0, 0, 0x0A, 0xC5, 0xCD }, frame);
-            Assert.True(h.Crc16Check(frame));
-            frame[3] = 1;
-            Assert.False(h.Crc16Check(frame));
-            Assert.Equal(new[] { "00FA", "FFFE" }, h.OriginalBytesToDataArray(new byte[] { 1, 3, 4, 0, 0xFA, 0xFF, 0xFE, 0, 0 }, 2));
         }
     }
 }

@@ -6,11 +6,6 @@ namespace Prism.Ioc
     public interface IContainerRegistry
     {
         /// <summary>
-        /// A new instance of <paramref name="to"/> on every resolve.
-        /// </summary>
-        IContainerRegistry Register(Type from, Type to);
-
-        /// <summary>
         /// One instance of <paramref name="to"/> for this registration.
         /// </summary>
         IContainerRegistry RegisterSingleton(Type from, Type to);

@@ -8,11 +8,6 @@ namespace Prism.Ioc
             return (T)provider.Resolve(typeof(T));
         }
 
-        public static IContainerRegistry Register<TFrom, TTo>(this IContainerRegistry registry) where TTo : TFrom
-        {
-            return registry.Register(typeof(TFrom), typeof(TTo));
-        }
-
         public static IContainerRegistry RegisterSingleton<TFrom, TTo>(this IContainerRegistry registry) where TTo : TFrom
         {
             return registry.RegisterSingleton(typeof(TFrom), typeof(TTo));

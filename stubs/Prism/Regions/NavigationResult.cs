@@ -3,14 +3,5 @@ namespace Prism.Regions
 {
     public class NavigationResult
     {
-        public NavigationResult(bool result)
-        {
-            Result = result;
-        }
-
-        /// <summary>
-        /// True when the target view was found and activated.
-        /// </summary>
-        public bool Result { get; }
     }
 }

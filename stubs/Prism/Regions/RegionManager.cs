@@ -24,7 +24,7 @@ namespace Prism.Regions
             object view = region.Views.FirstOrDefault(v => v.GetType().Name == target);
             if (view != null)
                 region.Activate(view);
-            navigationCallback(new NavigationResult(view != null));
+            navigationCallback(new NavigationResult());
         }
     }
 }

@@ -24,12 +24,6 @@ namespace Prism.Unity
             return _container.Resolve(type);
         }
 
-        public IContainerRegistry Register(Type from, Type to)
-        {
-            _container.RegisterType(from, to);
-            return this;
-        }
-
         public IContainerRegistry RegisterSingleton(Type from, Type to)
         {
             _container.RegisterSingleton(from, to);
