@@ -17,7 +17,7 @@ namespace Tests.Domain
             TestDatabase.Fresh();
         }
 
-        [Fact]
+        [DatabaseFact]
         public void NewDatabaseIsCreatedAndSeeded()
         {
             using var uw = new UnitOfWork();
@@ -33,7 +33,7 @@ namespace Tests.Domain
             Assert.Equal(PmEntities.DefaultParamses.Length, uw.CommParamsRepository.Retrieve().Count());
         }
 
-        [Fact]
+        [DatabaseFact]
         public void RepositoryRoundTrip()
         {
             var t = new DateTime(2024, 5, 1);

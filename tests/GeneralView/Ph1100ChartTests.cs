@@ -19,7 +19,7 @@ namespace Tests.GeneralView
     [Collection("Database")]
     public class Ph1100ChartTests
     {
-        [Fact]
+        [DatabaseFact]
         public void TheChartDrawsTheIvScanReadWithTheSeededTable()
         {
             var service = TestContainer.Ensure().Resolve<PortCommService>();

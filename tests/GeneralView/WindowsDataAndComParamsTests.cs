@@ -26,7 +26,7 @@ namespace Tests.GeneralView
             return uw;
         }
 
-        [Fact]
+        [DatabaseFact]
         public void RowsAreGroupedBySerialNumberAndClearDeletesTheShownGroupOrAll()
         {
             var uw = FreshUnit();
@@ -48,7 +48,7 @@ namespace Tests.GeneralView
             Assert.Null(vm.Err);
         }
 
-        [Fact]
+        [DatabaseFact]
         public void ConfirmStoresTheParametersWithTheirIdsAndSetToDefaultRestoresThem()
         {
             FreshUnit();

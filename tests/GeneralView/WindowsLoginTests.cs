@@ -13,7 +13,7 @@ namespace Tests.GeneralView
     [Collection("Database")]
     public class WindowsLoginTests
     {
-        [Fact]
+        [DatabaseFact]
         public void AWrongPasswordShowsTheErrorAndKeepsTheUser()
         {
             var c = TestContainer.Ensure();

@@ -20,7 +20,7 @@ namespace Tests.Models
             TestDatabase.Fresh();
         }
 
-        [Fact]
+        [DatabaseFact]
         public void EachModelIsStoredInItsOwnTable()
         {
             var t = new DateTime(2024, 5, 1);
@@ -50,7 +50,7 @@ namespace Tests.Models
             }
         }
 
-        [Fact]
+        [DatabaseFact]
         public void EachModelReadsOnlyItsSeededBlocksAndWritesOnlyItsRegisters()
         {
             var models = new (DeviceType Type, Type Model, int[] Writable)[]
