@@ -97,9 +97,9 @@ namespace Infrastructure.Concrete
             var maxLoop = GetMaxLoop(_sp.BaudRate, bytesCMD[lengthIndex]);
             _sp.Write(bytesCMD, 0, bytesCMD.Length);
             var loop = 0;
-            // This waits only for the first byte and then reads what is buffered, so a reply still
-            // arriving is cut short and fails the CRC check.
-            while (_sp.BytesToRead == 0)
+            // A function 06 or 16 reply is 8 bytes (id, function, address, value or quantity, CRC),
+            // so a reply still arriving is waited for rather than cut short.
+            while (_sp.BytesToRead < 8)
             {
                 if (loop >= maxLoop)
                     throw new ModbusException("[WriteData]:comm error");
@@ -199,8 +199,8 @@ namespace Infrastructure.Concrete
         if (deviceId != recevieRawBytes[0])
             throw new Exception("Error return value ID");
 
-        // On a CRC failure nothing is written and no exception is thrown, so the device keeps its
-        // previous values.
+        // On a CRC failure nothing is written and the read fails, so the device keeps its previous
+        // values.
         if (Handler.Crc16Check(recevieRawBytes))
         {
             var returnValue = Handler.OriginalBytesToDataArray(recevieRawBytes, count);
@@ -249,6 +249,8 @@ namespace Infrastructure.Concrete
                 }
             }
         }
+        else
+            throw new ModbusException("[ReadData]:Recevied data validation failure");
     }
 
     private int GetMaxLoop(int baudRate, int feildsCount)

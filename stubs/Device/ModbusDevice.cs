@@ -13,7 +13,8 @@
 //   no reply, unless OtherFrames is set: it is then handed the frame and its return (null for
 //   none) is sent back, e.g. the flasher's acknowledgements.
 // - Error paths: ReplyId answers with that slave id instead of the one asked; BadCrc spoils the
-//   CRC of every reply.
+//   CRC of every reply; ReplyGapMs sends each reply in two halves that far apart, as a slow line
+//   delivers it.
 // A frame is what arrives before a pause of 20 ms, as RTU frames end with a silence.
 // Dispose stops the reader and closes the terminal.
 using System;
@@ -68,6 +69,9 @@ namespace Stubs.Device
         /// <summary>When set, replies carry a wrong CRC.</summary>
         public bool BadCrc { get; set; }
 
+        /// <summary>When above 0, the pause in milliseconds between the two halves of a reply.</summary>
+        public int ReplyGapMs { get; set; }
+
         /// <summary>Gets the frames that are no request of functions 03/06/16 for this device.</summary>
         public Func<byte[], byte[]> OtherFrames { get; set; }
 
@@ -92,8 +96,12 @@ namespace Stubs.Device
                     frame.Clear();
                     if (reply != null && !_stop)
                     {
+                        int first = ReplyGapMs > 0 ? reply.Length / 2 : reply.Length;
                         fixed (byte* p = reply)
-                            write(_master, p, reply.Length);
+                            write(_master, p, first);
+                        Thread.Sleep(ReplyGapMs);
+                        fixed (byte* p = reply)
+                            write(_master, p + first, reply.Length - first);
                     }
                 }
             }

@@ -68,17 +68,24 @@ namespace Tests.Infrastructure
             Assert.StartsWith("01 10 00 64 00 02 ", reply);
             Assert.Equal(5, _device.Registers[100]);
             Assert.Equal(6, _device.Registers[101]);
+
+            // A reply that arrives in two parts is read whole.
+            _device.ReplyGapMs = 300;
+            frame = BitConverter.ToString(new ModbusDataHandler().GenerateCrc16("01 06 0064 0007")).Replace("-", " ");
+            Assert.Equal(frame + " ", _modbus.WriteData(frame));
+            Assert.Equal(7, _device.Registers[100]);
         }
 
         [Fact]
-        public void WrongReplyIdThrowsAndBadCrcKeepsOldValues()
+        public void WrongReplyIdThrowsAndBadCrcFailsKeepingOldValues()
         {
             _device.ReplyId = 2;
             Assert.Equal("Error return value ID", Assert.Throws<Exception>(() => _modbus.ReadData<Sample>(Segments)).Message);
 
             _device.ReplyId = null;
             _device.BadCrc = true;
-            var s = _modbus.ReadData(Segments, new Sample { Voltage = 7 });
+            var s = new Sample { Voltage = 7 };
+            Assert.Equal("[ReadData]:Recevied data validation failure", Assert.Throws<ModbusException>(() => _modbus.ReadData(Segments, s)).Message);
             Assert.Equal(7, s.Voltage);
             Assert.Null(s.Current);
             var frame = BitConverter.ToString(new ModbusDataHandler().GenerateCrc16("01 06 0064 0005")).Replace("-", "");
