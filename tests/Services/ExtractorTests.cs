@@ -33,5 +33,16 @@ namespace Tests.Services
             Assert.Equal((10, 31002, 465), ((int)single.DeviceId, (int)single.Address, (int)single.Value));
             Assert.Null(single.Values);
         }
+
+        [Fact]
+        public void AnUnreadValueDiffersFromASetOne()
+        {
+            var extractor = new Extractor(new ModbusDataHandler());
+            var read = new Pc1800M();
+            var setting = new Pc1800M { BatteryFloatVoltage = 13.8 };
+
+            Assert.Equal("BatteryFloatVoltage", extractor.FindDiffs(read, setting, new[] { 10103 }).Single().Name);
+            Assert.Equal("BatteryFloatVoltage", extractor.GetValueChangedInfos(read, setting, new[] { 10103 }).Single().Name);
+        }
     }
 }

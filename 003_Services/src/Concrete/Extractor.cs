@@ -95,10 +95,9 @@ public class Extractor : IExtractor
             {
                 object? oriValue = p.GetValue(showBase);
                 object? diffValue = info.GetValue(writeBase);
-                // oriValue is dereferenced without a null check, so a null value in showBase
-                // throws NullReferenceException. Boxed values compare by type as well as value, so
-                // a short 5 does not equal an int 5.
-                if (!oriValue!.Equals(diffValue))
+                // A null value in showBase differs from any set value. Boxed values compare by type
+                // as well as value, so a short 5 does not equal an int 5.
+                if (!Equals(oriValue, diffValue))
                 {
                     changedInfos.Add(info);
                 }
@@ -170,7 +169,7 @@ public class Extractor : IExtractor
                 var curValue = p.GetValue(settingData);
 
                 //值不相等,则视为该属性有写入的必要
-                if (!oriValue!.Equals(curValue))
+                if (!Equals(oriValue, curValue))
                 {
                     diffsInfo.Add(p);
                 }

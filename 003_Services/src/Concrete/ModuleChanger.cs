@@ -45,9 +45,13 @@ public class ModuleChanger : IModuleChanger
         }
 
         //4.若前往该模块上的某个页面，则获取当前位于主区域的对象名称
-        object firstView = region.ActiveViews.First();
+        // With no active view yet, as on the first navigation, there is nothing to compare with.
+        object? firstView = region.ActiveViews.FirstOrDefault();
         if (firstView == null)
+        {
+            ToSpecifiedViewMainregion(viewName, regionName, ps);
             return;
+        }
         //5.获取该名称中的视图名称部分
         int index = firstView.ToString().LastIndexOf(".", StringComparison.Ordinal);
         // The active view's type name after the last dot is compared with viewName, so an equal

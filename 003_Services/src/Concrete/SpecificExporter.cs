@@ -50,7 +50,7 @@ namespace Services.Concrete
                 sheet.Cells[2, 1].Value = model;
                 sheet.Cells[2, 2].Value = modelName;
                 sheet.Cells[2, 3].Value = DateTime.Now;
-                sheet.Cells[2, 3].Style.Numberformat.Format = "YYYY-DD-MM H:MM:SS";
+                sheet.Cells[2, 3].Style.Numberformat.Format = "YYYY-MM-DD H:MM:SS";
                 sheet.Cells[2, 4].Value = serialNo;
                 sheet.Cells[2, 5].Value = softV;
                 sheet.Cells[2, 1, 2, 5].Style.Fill.BackgroundColor.SetColor(Color.Gainsboro);
