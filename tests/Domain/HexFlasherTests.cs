@@ -37,6 +37,10 @@ namespace Tests.Domain
             Assert.False(flasher._serialPort.IsOpen);
             // CRC-16/CCITT-FALSE check value.
             Assert.Equal(0x29B1, flasher.CalculateCrc16(Encoding.ASCII.GetBytes("123456789")));
+
+            // Disposing a flasher that did not finish releases the port.
+            using (flasher = new HexFlasher(device.PortName, 9600)) { }
+            Assert.False(flasher._serialPort.IsOpen);
         }
     }
 }

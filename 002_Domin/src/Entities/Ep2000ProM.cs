@@ -224,16 +224,15 @@ namespace Domin.Entities
                 state.CoreState = PartState.Abnormal;
             if(AlarmId != 0)
                 state.LoadState =PartState.Abnormal;
-            // This branch runs last and always sets LoadState, so the Abnormal set just above for
-            // a nonzero AlarmId is overwritten whenever this runs.
+            // This branch runs last and keeps the Abnormal set just above for a nonzero AlarmId.
             if (LoadPower > 0)
             {
-                state.LoadState = PartState.Normal;
+                state.LoadState = AlarmId != 0 ? PartState.Abnormal : PartState.Normal;
                 state.LoadCur = CurState.Charge;
             }
             else
             {
-                state.LoadState = PartState.Off;
+                state.LoadState = AlarmId != 0 ? PartState.Abnormal : PartState.Off;
             }
 
             // The state object is built completely before it is assigned, so DevicesStates never

@@ -82,7 +82,7 @@ namespace Domin.Entities
         {
             10002,10003,
             10006, 10007, 10008, 
-            10101, 10103, 10104, 10105, 10108, 10110,
+            10101, 10103, 10104, 10105, 10107, 10108, 10110,
             10111, 10112, 10113, 10116, 10117, 10118, 10119, 10120, 10121, 10122, 10123, 10124, 10125, 10126,
             15205, 15206, 15207
         };
@@ -188,11 +188,11 @@ namespace Domin.Entities
             {
                 if (double.TryParse(AccumulatedPvPowerL?.ToString(), out var al))
                 {
-                    // Total energy combines two registers: the high word counts thousands and the
-                    // low word counts tenths. For example, ah = 3 and al = 25 give 3 * 1000 + 25 *
-                    // 0.1 = 3002.5. If either value is null or fails to parse, AccumulatedPvPower
-                    // keeps its previous value instead of being reset.
-                    AccumulatedPvPower = ah * 1000 + al * 0.1;
+                    // Total energy combines two registers, already scaled when read: the high word
+                    // counts thousands and the low word counts tenths. For example, registers 3 and
+                    // 25 give 3000 + 2.5 = 3002.5. If either value is null or fails to parse,
+                    // AccumulatedPvPower keeps its previous value instead of being reset.
+                    AccumulatedPvPower = ah + al;
                 }
             }
 
@@ -444,8 +444,7 @@ namespace Domin.Entities
 
 
         /// <summary>
-        /// This register is scaled by 1000, but Parse multiplies the value again by 1000 when it
-        /// combines the high and low words.
+        /// This register is scaled by 1000; Parse adds it to the low word.
         /// </summary>
         [Modbus(15217, xishu: 1000)]
         [Display(Name = "Accumulated PV power high")]
@@ -458,8 +457,7 @@ namespace Domin.Entities
         }
 
         /// <summary>
-        /// This register is scaled by 0.1, and Parse multiplies it again by 0.1 when it combines
-        /// the two words.
+        /// This register is scaled by 0.1; Parse adds it to the high word.
         /// </summary>
         [Modbus(15218, 0.1)]
         [Display(Name = "Accumulated PV power low")]

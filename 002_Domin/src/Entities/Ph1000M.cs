@@ -1733,7 +1733,7 @@ namespace Domin.Entities
         [Display(Name = "Q-U Characteristic Curve Start point")]
         [NotMapped]
         [DisplayFormat(DataFormatString = "{0} V")]
-        public short? QuCharacteristicCurveStartPoint { get; set; }
+        public double? QuCharacteristicCurveStartPoint { get; set; }
 
 
         [Modbus(20189, dataConvertRatio: 1, readOnly: true)]

@@ -121,6 +121,9 @@ namespace Domin.Entities
             {
                 Error = string.Empty;
             }
+            // No texts are known for the warning bits, so the warning shows as its code, register 2
+            // first as for Error; both 0 (or unread) clear it.
+            Warning = (WarningMessage1 ?? 0) == 0 && (WarningMessage2 ?? 0) == 0 ? string.Empty : $"{WarningMessage2 ?? 0:X4}{WarningMessage1 ?? 0:X4}";
 
             // The last three parts are hex with at least two digits each: 1, 0x2A and 3 give
             // "012A03" after the dash. A null part adds nothing, so the string gets shorter rather
@@ -1393,12 +1396,12 @@ namespace Domin.Entities
 
         /// <summary>
         /// Uses the first two decimal digits as major and minor: 12 gives "V 1.2", and 123 also
-        /// gives "V 1.2" because the third digit is dropped. The value needs at least two decimal
-        /// digits. Null returns null.
+        /// gives "V 1.2" because the third digit is dropped. A single digit is the minor one: 5
+        /// gives "V 0.5". Null returns null.
         /// </summary>
         private string Ph5000HardVerson(int? val)
         {
-            var temp = val?.ToString();
+            var temp = val?.ToString().PadLeft(2, '0');
             return string.IsNullOrEmpty(temp) ? temp : string.Format("V {0}.{1}", temp[0], temp[1]);
         }
 

@@ -12,8 +12,8 @@ using Prism.Ioc;
 namespace Domin.Entities.AppUsed
 {
     /// <summary>
-    /// The port is opened in the constructor and closed only at the end of FlashHex, after every
-    /// frame is acknowledged.
+    /// The port is opened in the constructor and closed at the end of FlashHex, after every frame
+    /// is acknowledged, or at Dispose.
     /// </summary>
     public class HexFlasher : IDisposable
     {
@@ -247,6 +247,7 @@ namespace Domin.Entities.AppUsed
 
         public void Dispose()
         {
+            _serialPort?.Dispose();
         }
     }
 }
