@@ -54,8 +54,7 @@ namespace GeneralView.Charts
 
         private static void OnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            // Runs for whichever of V1–V4 changed, so the sign tested below is that property's new
-            // value, not necessarily V4's.
+            // Runs for whichever of V1–V4 changed; the path is drawn from all four.
             if (double.TryParse(e.NewValue?.ToString(), out double parsed))
             {
                 if (d is Ph1000Chart4 uc)
@@ -84,7 +83,7 @@ namespace GeneralView.Charts
                         // The last segment ends at horizontal position 250, at height 70 for a
                         // positive value and 230 otherwise.
                         double y = 250;
-                        double yt = parsed > 0 ? 70 : 230;
+                        double yt = uc.V4 > 0 ? 70 : 230;
                         // Invariant culture keeps a dot as the decimal separator; a comma from the
                         // user's culture would be read by Geometry.Parse as a separator and shift
                         // the coordinates.

@@ -168,10 +168,12 @@ namespace GeneralView.ViewModels
 
         /// <summary>
         /// The CSV and Excel exports use different inputs: Excel gets a DataTable built from
-        /// DeviceData, while CSV gets the rows themselves. The extension check ignores case.
+        /// DeviceData, while CSV gets the rows themselves. The extension check ignores case. With no
+        /// group shown (DeviceData null) there is nothing to export.
         /// </summary>
         private void Export(DataGrid dg)
         {
+            if (DeviceData == null) return;
             var dialog = new SaveFileDialog
             {
                 Filter = "CSV|*.csv|Excel|*.xlsx",

@@ -187,10 +187,9 @@ namespace GeneralView.ViewModels
         }
 
         /// <summary>
-        /// The shutdown options are saved from the finalizer, so they are stored only when the
-        /// garbage collector runs it, and only if a value changed.
+        /// The view saves the shutdown options when it closes, only if a value changed.
         /// </summary>
-        ~Ep2000ProRank1Vm()
+        public void SaveShutdownOptions()
         {
             bool switchChanged = false;
             if (Infrastructure.Properties.Settings.Default.CanShutdownCouputer != _canShutdownComputer)

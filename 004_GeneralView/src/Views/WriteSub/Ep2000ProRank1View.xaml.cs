@@ -13,6 +13,7 @@ namespace GeneralView.Views.WriteSub
             InitializeComponent();
             // The shell opens this dialog without a view model; the data comes from SendPortsObject.
             DataContext = new Ep2000ProRank1Vm();
+            Closed += (s, e) => ((Ep2000ProRank1Vm)DataContext).SaveShutdownOptions();
         }
     }
 }
