@@ -82,8 +82,8 @@ namespace CALMENO.Controls
             _storyFlg.Add(_pvWarring ?? throw new InvalidOperationException(), false);
             _storyFlg.Add(_acWarring ?? throw new InvalidOperationException(), false);
 
-            // The timer is never stopped, so flashes keep spawning for as long as a current state
-            // stays non-None.
+            // The timer runs while the control is in the visual tree, so flashes keep spawning there
+            // for as long as a current state stays non-None.
             DispatcherTimer timer = new DispatcherTimer()
             {
                 Interval = TimeSpan.FromMilliseconds(500)
@@ -92,6 +92,8 @@ namespace CALMENO.Controls
             timer.Tick += Timer_Tick;
 
             timer.Start();
+            Unloaded += (s, e) => timer.Stop();
+            Loaded += (s, e) => timer.Start();
         }
 
         /// <summary>

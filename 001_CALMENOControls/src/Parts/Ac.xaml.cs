@@ -46,10 +46,13 @@ namespace CALMENO.Controls.Parts
             // directions, so charge and discharge differ only in direction.
             _chargePath = Charger.Data.GetFlattenedPathGeometry();
             _dischargePath = DisCharger.Data.GetFlattenedPathGeometry();
-            // The timer runs for the control's whole lifetime. Nothing in this class stops it.
+            // The timer runs while the control is in the visual tree, so the dispatcher does not
+            // hold it once it is removed.
             var timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
             timer.Tick += Timer_Tick;
             timer.Start();
+            Unloaded += (s, e) => timer.Stop();
+            Loaded += (s, e) => timer.Start();
         }
 
         private void Timer_Tick(object sender, EventArgs e)

@@ -52,6 +52,9 @@ namespace CALMENO.Controls.Parts
             var timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
             timer.Tick += Timer_Tick;
             timer.Start();
+            // Stopped while the control is out of the visual tree, so the dispatcher does not hold it.
+            Unloaded += (s, e) => timer.Stop();
+            Loaded += (s, e) => timer.Start();
         }
 
         private void Timer_Tick(object sender, EventArgs e)
