@@ -324,8 +324,9 @@ namespace SolarMonitor
         /// <summary>
         /// Keeps exactly one reader task per courier whose state is Working or Scanning. Each pass
         /// compares the current set with the previous pass. A reader is started for every courier
-        /// that entered the set, and cancelled for every courier that left it, for example when it
-        /// turns Disabled or is unplugged. A courier moving from Scanning to Working stays in the
+        /// of the set that has none, as when it entered the set or its reader ended on an error,
+        /// and cancelled for every courier that left it, for example when it turns Disabled or is
+        /// unplugged. A courier moving from Scanning to Working stays in the
         /// set, so the same reader carries on and opens the port itself.
         /// </summary>
         private void MainWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -336,13 +337,17 @@ namespace SolarMonitor
 
             while (!cancellationToken.IsCancellationRequested)
             {
-                var currentCouriers = Couriers
-                    .Where(p => p.PortState is PortStates.Working or PortStates.Scanning)
-                    .ToArray();
+                Courier[] currentCouriers;
+                // The UI thread adds and removes couriers under the same lock.
+                lock (_couriers)
+                    currentCouriers = Couriers
+                        .Where(p => p.PortState is PortStates.Working or PortStates.Scanning)
+                        .ToArray();
 
                 // Except and the _portTasks key both rely on Courier equality, so both must agree
-                // on what counts as the same port.
-                var newPorts = currentCouriers.Except(previousCouriers).ToList();
+                // on what counts as the same port. A courier whose reader ended on an error has no
+                // entry left and gets a new reader.
+                var newPorts = currentCouriers.Where(p => !_portTasks.ContainsKey(p)).ToList();
                 var removedPorts = previousCouriers.Except(currentCouriers).ToList();
 
                 foreach (Courier port in newPorts)
@@ -370,8 +375,7 @@ namespace SolarMonitor
                 }
 
                 previousCouriers = new HashSet<Courier>(currentCouriers);
-                // Paced like the readers: a loop without a pause holds a core and keeps enumerating
-                // Couriers while the UI thread adds or removes ports.
+                // Paced like the readers: a loop without a pause holds a core.
                 Thread.Sleep(50);
             }
         }
@@ -403,9 +407,12 @@ namespace SolarMonitor
                 {
                     #region 删除移除的串口,新增新加的串口.将错误的串口的状态设置为.为状态转换串口.进行重新初始化这些串口的数据.
 
-                    if (removedCourier.Any()) removedCourier.ToList().ForEach(p => { Couriers.Remove(p); });
+                    lock (_couriers)
+                    {
+                        if (removedCourier.Any()) removedCourier.ToList().ForEach(p => { Couriers.Remove(p); });
 
-                    if (newPorts.Any()) newPorts.ToList().ForEach(s => { Couriers.Add(new Courier(s)); });
+                        if (newPorts.Any()) newPorts.ToList().ForEach(s => { Couriers.Add(new Courier(s)); });
+                    }
 
                     if (faultCourier.Any()) faultCourier.ToList().ForEach(c => c.Initialize());
 
@@ -831,13 +838,18 @@ namespace SolarMonitor
         }
 
         /// <summary>
-        /// Disposing also disposes the injected UnitOfWork. The finalizer path releases nothing.
+        /// Disposing stops the timers and the port readers, and also disposes the injected
+        /// UnitOfWork. The finalizer path releases nothing.
         /// </summary>
         private void Dispose(bool disposing)
         {
             ReleaseUnmanagedResources();
             if (disposing)
             {
+                _timer.Stop();
+                _autoSaveTimer.Stop();
+                Settings.Default.PropertyChanged -= Default_PropertyChanged;
+                foreach (var cts in _portTasks.Values) cts.Cancel();
                 _mainWorker?.Dispose();
                 _unit?.Dispose();
             }
@@ -915,6 +927,8 @@ namespace SolarMonitor
                 {
                     c.Port.Close();
                 }
+                // The worker starts a new reader for a courier that has no entry.
+                if (!token.IsCancellationRequested) _portTasks.TryRemove(c, out _);
                 _logger.Info("线程连接端口数据异常");
                 _logger.Info(e.Message);
                 _logger.Info(e.StackTrace);
