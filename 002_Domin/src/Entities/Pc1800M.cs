@@ -522,7 +522,7 @@ namespace Domin.Entities
 
         [Modbus(15223)]
         [Display(Name = "SOC")]
-        [DisplayFormat(DataFormatString = "0%")]
+        [DisplayFormat(DataFormatString = "0'%'")]
         public short? Soc
         {
             get => _soc;
