@@ -11,8 +11,8 @@ namespace Services.Concrete;
 /// <summary>
 ///     串口数据通讯服务.
 ///     Runs on the port's reader thread. Nothing is thrown out of it: an exception that escapes ends
-///     that port's reader until the shell starts another. ModbusData opens and closes the port on every call, and is never
-///     disposed here, because disposing it disposes the courier's port.
+///     that port's reader until the shell starts another. ModbusData opens and closes the port on
+///     every call, and is never disposed here, because disposing it disposes the courier's port.
 /// </summary>
 public class PortCommService : IPortCommService
 {
