@@ -98,10 +98,11 @@ namespace Stubs.Device
                     {
                         int first = ReplyGapMs > 0 ? reply.Length / 2 : reply.Length;
                         fixed (byte* p = reply)
+                        {
                             write(_master, p, first);
-                        Thread.Sleep(ReplyGapMs);
-                        fixed (byte* p = reply)
+                            Thread.Sleep(ReplyGapMs);
                             write(_master, p + first, reply.Length - first);
+                        }
                     }
                 }
             }
