@@ -446,7 +446,7 @@ namespace Domin.Entities
         /// <summary>
         /// This register is scaled by 1000; Parse adds it to the low word.
         /// </summary>
-        [Modbus(15217, xishu: 1000)]
+        [Modbus(15217, coefficient: 1000)]
         [Display(Name = "Accumulated PV power high")]
         [DisplayFormat(DataFormatString = "0KWH")]
         [NotMapped]

@@ -15,10 +15,10 @@ namespace Infrastructure.Attributes
 
         public bool IsSigned { get; }
 
-        public ModbusAttribute(int address, double xishu = 1, bool isSigned = false)
+        public ModbusAttribute(int address, double coefficient = 1, bool isSigned = false)
         {
             Address = address;
-            Coefficient = xishu;
+            Coefficient = coefficient;
             IsSigned = isSigned;
         }
 

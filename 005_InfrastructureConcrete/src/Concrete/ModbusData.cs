@@ -257,8 +257,8 @@ namespace Infrastructure.Concrete
     {
         // The frame length count*2+5 is added as milliseconds. Example: 9600 baud and 10 registers
         // give 1.25*20+25+1000 = 1050 ms, raised to 2000, so 20 polls.
-        var waitSecond = (1.0 / baudRate) * 1000 * 12 * feildsCount * 2 + feildsCount * 2 + 5 + 1000;
-        return (int)Math.Round((waitSecond > 2000 ? waitSecond : 2000) / 100.0);
+        var waitMilliseconds = (1.0 / baudRate) * 1000 * 12 * feildsCount * 2 + feildsCount * 2 + 5 + 1000;
+        return (int)Math.Round((waitMilliseconds > 2000 ? waitMilliseconds : 2000) / 100.0);
     }
 
     /// <summary>
