@@ -61,12 +61,11 @@ public class ModelConverter : IModelConverter
         var loadType = source.GetType();
         var targetType = typeof(T);
         T result = Activator.CreateInstance<T>();
-        foreach (var pL in targetType.GetProperties())
+        foreach (var targetProperty in targetType.GetProperties())
         {
             //找到拥有设备特性的属性
-            object? attrs = pL.GetCustomAttributes(typeof(ModbusAttribute), false)
-                .FirstOrDefault();
-            var targetAttr = attrs as ModbusAttribute;
+            var targetAttr = targetProperty.GetCustomAttributes(typeof(ModbusAttribute), false)
+                .FirstOrDefault() as ModbusAttribute;
             if (targetAttr != null)
             {
                 // Properties are paired by Modbus address, not by name, so models with different
@@ -84,14 +83,14 @@ public class ModelConverter : IModelConverter
                     try
                     {
                         //直接对应赋值
-                        pL.SetValue(result, p.GetValue(source));
+                        targetProperty.SetValue(result, p.GetValue(source));
                     }
                     catch (Exception ex)
                     {
                         // The message is rethrown with the failing property name appended,
                         // typically for a type mismatch between paired properties; the inner
                         // exception is not kept.
-                        throw new Exception(ex.Message + "." + pL.Name);
+                        throw new Exception(ex.Message + "." + targetProperty.Name);
                     }
                 }
             }
