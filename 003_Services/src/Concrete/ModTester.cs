@@ -171,5 +171,5 @@ public class ModTester : IModsTest
     /// <summary>
     /// Only the distance above the floor is checked, so 2.9999999999999 still counts as fractional.
     /// </summary>
-    private bool IsIntgerFromDouble(double b, double precision) => b - Math.Floor(b) < precision;
+    private bool IsIntgerFromDouble(double value, double precision) => value - Math.Floor(value) < precision;
 }

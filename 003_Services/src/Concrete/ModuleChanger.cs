@@ -82,7 +82,7 @@ public class ModuleChanger : IModuleChanger
         RegionManager.RequestNavigate(regionName, uri, CallBack);
     }
 
-    private void CallBack(NavigationResult obj)
+    private void CallBack(NavigationResult result)
     {
         // This fires whatever the navigation result, including failed navigation.
         OnModuleChanged(_moduleChangeEventArgs);
