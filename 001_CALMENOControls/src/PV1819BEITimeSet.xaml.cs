@@ -35,7 +35,7 @@ namespace CALMENO.Controls
             {
                 // Writing back the same value makes no further change, so the callback does not
                 // recurse.
-                int value = e.NewValue is int val ? textControl.Time = val : 0;
+                if (e.NewValue is int val) textControl.Time = val;
             }
         }
     }

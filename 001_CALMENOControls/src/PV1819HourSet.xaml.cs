@@ -34,7 +34,7 @@ namespace CALMENO.Controls
             {
                 // Writing back an equal value changes nothing, so this callback does not fire
                 // again.
-                int value = e.NewValue is int val ? textControl.Time = val : 0;
+                if (e.NewValue is int val) textControl.Time = val;
             }
         }
     }
