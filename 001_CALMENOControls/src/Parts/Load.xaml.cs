@@ -19,9 +19,8 @@ namespace CALMENO.Controls.Parts
 		{
 			// This skips the change if the sender is not a Load or either value is not a
 			// PartState.
-			if (!(d is Load load) || !(e.NewValue is PartState newValue) || !(e.OldValue is PartState)) return;
+			if (!(d is Load load) || !(e.NewValue is PartState newValue) || !(e.OldValue is PartState oldValue)) return;
 
-			var oldValue = (PartState) e.OldValue;
 			if (newValue == oldValue) return;
 			// Transitions are keyed on the old state. Each branch first undoes what the old state
 			// showed, then applies the new state's look. A state that is added to PartState needs
