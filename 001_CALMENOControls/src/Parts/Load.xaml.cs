@@ -192,7 +192,7 @@ namespace CALMENO.Controls.Parts
 		private void Timer_Tick(object sender, EventArgs e)
 		{
 			// No marker is sent while no current flows.
-			if (LoadCurrent == CurState.None || LoadCurrent == default(CurState)) return;
+			if (LoadCurrent == CurState.None) return;
 
 			var f = new Flash { Width = 4.5, Height = 9 };
 
