@@ -194,7 +194,7 @@ namespace CALMENO.Controls.Parts
 			// No marker is sent while no current flows.
 			if (LoadCurrent == CurState.None) return;
 
-			var f = new Flash { Width = 4.5, Height = 9 };
+			var flash = new Flash { Width = 4.5, Height = 9 };
 
 			var sb = new Storyboard();
 
@@ -213,38 +213,38 @@ namespace CALMENO.Controls.Parts
 
 			// The queue order must match the start order so that Sb_Completed removes the marker
 			// whose run has just ended.
-			_curobjs.Enqueue(f);
+			_curobjs.Enqueue(flash);
 
-			MainCanvas.Children.Add(f);
+			MainCanvas.Children.Add(flash);
 
 			// The marker is removed only when this storyboard completes.
 			sb.Completed += Sb_Completed;
 			// The X and Y animations share the same geometry and duration, so the marker follows
 			// the path exactly.
-			var da1 = new DoubleAnimationUsingPath
+			var animationX = new DoubleAnimationUsingPath
 			{
 				PathGeometry = geometry,
 				Duration = TimeSpan.FromSeconds(1),
 				Source = PathAnimationSource.X
 			};
 
-			Storyboard.SetTarget(da1, f);
-			Storyboard.SetTargetProperty(da1, new PropertyPath("(Canvas.Left)"));
+			Storyboard.SetTarget(animationX, flash);
+			Storyboard.SetTargetProperty(animationX, new PropertyPath("(Canvas.Left)"));
 
-			sb.Children.Add(da1);
+			sb.Children.Add(animationX);
 
 
-			var da2 = new DoubleAnimationUsingPath
+			var animationY = new DoubleAnimationUsingPath
 			{
 				PathGeometry = geometry,
 				Duration = TimeSpan.FromSeconds(1),
 				Source = PathAnimationSource.Y
 			};
 
-			Storyboard.SetTarget(da2, f);
-			Storyboard.SetTargetProperty(da2, new PropertyPath("(Canvas.Top)"));
+			Storyboard.SetTarget(animationY, flash);
+			Storyboard.SetTargetProperty(animationY, new PropertyPath("(Canvas.Top)"));
 
-			sb.Children.Add(da2);
+			sb.Children.Add(animationY);
 
 			sb.Begin();
 		}
@@ -254,8 +254,8 @@ namespace CALMENO.Controls.Parts
 			// Markers always complete in the order they started, because every storyboard runs the
 			// same one-second duration and they begin in tick order. That lets the oldest queued
 			// marker be the one removed here.
-			Flash f = _curobjs.Dequeue();
-			MainCanvas.Children.Remove(f);
+			Flash flash = _curobjs.Dequeue();
+			MainCanvas.Children.Remove(flash);
 		}
 
 		public CurState LoadCurrent
