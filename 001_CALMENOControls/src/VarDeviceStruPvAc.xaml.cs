@@ -109,12 +109,12 @@ namespace CALMENO.Controls
                 // Each flash needs its own storyboard, because two animations run along the path
                 // at once: one drives Canvas.Left from the X coordinate and the other drives
                 // Canvas.Top from the Y coordinate.
-                Flash obj = new Flash() { Width = 4.5, Height = 9 };
+                Flash flash = new Flash() { Width = 4.5, Height = 9 };
                 Storyboard sb = new Storyboard();
 
-                _curobjs.Enqueue(obj);
+                _curobjs.Enqueue(flash);
 
-                MainCanvas.Children.Add(obj);
+                MainCanvas.Children.Add(flash);
 
                 // The handler is attached before Begin so the completion cannot be missed.
                 sb.Completed += Sb_Completed;
@@ -126,7 +126,7 @@ namespace CALMENO.Controls
                     Source = PathAnimationSource.X
                 };
 
-                Storyboard.SetTarget(animationX, obj);
+                Storyboard.SetTarget(animationX, flash);
                 Storyboard.SetTargetProperty(animationX, new PropertyPath("(Canvas.Left)"));
 
                 var animationY = new DoubleAnimationUsingPath
@@ -136,7 +136,7 @@ namespace CALMENO.Controls
                     Source = PathAnimationSource.Y
                 };
 
-                Storyboard.SetTarget(animationY, obj);
+                Storyboard.SetTarget(animationY, flash);
                 Storyboard.SetTargetProperty(animationY, new PropertyPath("(Canvas.Top)"));
 
                 sb.Children.Add(animationX);
@@ -151,12 +151,12 @@ namespace CALMENO.Controls
                 PathGeometry pg = AcCurState ==
                                            CurState.Discharge ? _acDischargePath : _acChargePath;
 
-                Flash obj = new Flash() { Width = 4.5, Height = 9 };
+                Flash flash = new Flash() { Width = 4.5, Height = 9 };
                 Storyboard sb = new Storyboard();
 
-                _curobjs.Enqueue(obj);
+                _curobjs.Enqueue(flash);
 
-                MainCanvas.Children.Add(obj);
+                MainCanvas.Children.Add(flash);
 
                 sb.Completed += Sb_Completed;
 
@@ -167,7 +167,7 @@ namespace CALMENO.Controls
                     Source = PathAnimationSource.X
                 };
 
-                Storyboard.SetTarget(animationX, obj);
+                Storyboard.SetTarget(animationX, flash);
                 Storyboard.SetTargetProperty(animationX, new PropertyPath("(Canvas.Left)"));
 
                 var animationY = new DoubleAnimationUsingPath
@@ -177,7 +177,7 @@ namespace CALMENO.Controls
                     Source = PathAnimationSource.Y
                 };
 
-                Storyboard.SetTarget(animationY, obj);
+                Storyboard.SetTarget(animationY, flash);
                 Storyboard.SetTargetProperty(animationY, new PropertyPath("(Canvas.Top)"));
 
                 sb.Children.Add(animationX);
@@ -191,9 +191,9 @@ namespace CALMENO.Controls
             // Removes the oldest Flash rather than the one whose storyboard finished. This relies
             // on every storyboard lasting the same 1 s, so completions arrive in the order they
             // were enqueued.
-            Flash obj = _curobjs.Dequeue();
+            Flash flash = _curobjs.Dequeue();
 
-            MainCanvas.Children.Remove(obj);
+            MainCanvas.Children.Remove(flash);
         }
 
         /// <summary>
