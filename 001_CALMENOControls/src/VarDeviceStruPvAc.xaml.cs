@@ -259,61 +259,61 @@ namespace CALMENO.Controls
         /// </summary>
         private static void OnStatesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            VarDeviceStruPvAc? obj = d as VarDeviceStruPvAc;
+            VarDeviceStruPvAc? ctl = d as VarDeviceStruPvAc;
 
-            if (obj != null && e.NewValue is VarDevicePartsStates states)
+            if (ctl != null && e.NewValue is VarDevicePartsStates states)
             {
-                obj.AcState = states.AcState;
-                obj.AcCurState = states.AcCur;
+                ctl.AcState = states.AcState;
+                ctl.AcCurState = states.AcCur;
 
-                obj.PvState = states.PvState;
-                obj.PvCurState = states.PvCur;
+                ctl.PvState = states.PvState;
+                ctl.PvCurState = states.PvCur;
 
-                obj.CoreState = states.CoreState;
+                ctl.CoreState = states.CoreState;
             }
         }
 
         private static void OnPvStateChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            VarDeviceStruPvAc? obj = d as VarDeviceStruPvAc;
+            VarDeviceStruPvAc? ctl = d as VarDeviceStruPvAc;
 
             // Repeated writes of the same state do nothing. The brushes and images are only
             // updated on an actual change of state.
-            if (obj != null
+            if (ctl != null
                 && e.OldValue is PartState oldState && e.NewValue is PartState newState
                 && oldState != newState)
             {
                 switch (newState)
                 {
                     case PartState.Connected:
-                        obj.PvDisableImg.Visibility = Visibility.Hidden;
+                        ctl.PvDisableImg.Visibility = Visibility.Hidden;
 
-                        if (obj._storyFlg[obj._pvWarring])
-                            obj.SwitchWarringStory(obj._pvWarring, false);
+                        if (ctl._storyFlg[ctl._pvWarring])
+                            ctl.SwitchWarringStory(ctl._pvWarring, false);
 
-                        obj.PvRec.Fill = obj._lineEnableBrush;
-                        obj.PvPart.Fill = obj._solarEnableBrush;
+                        ctl.PvRec.Fill = ctl._lineEnableBrush;
+                        ctl.PvPart.Fill = ctl._solarEnableBrush;
                         break;
                     case PartState.Disconnected:
                         // The disabled brushes are set before the warning storyboard is stopped.
-                        obj.PvDisableImg.Visibility = Visibility.Visible;
+                        ctl.PvDisableImg.Visibility = Visibility.Visible;
 
-                        obj.PvRec.Fill = obj._lineDisableBrush;
-                        obj.PvPart.Fill = obj._solarDisableBrush;
+                        ctl.PvRec.Fill = ctl._lineDisableBrush;
+                        ctl.PvPart.Fill = ctl._solarDisableBrush;
 
-                        if (obj._storyFlg[obj._pvWarring])
-                            obj.SwitchWarringStory(obj._pvWarring, false);
+                        if (ctl._storyFlg[ctl._pvWarring])
+                            ctl.SwitchWarringStory(ctl._pvWarring, false);
 
                         break;
                     // Warning keeps the enabled look and adds the blinking storyboard on top of
                     // it.
                     case PartState.Warning:
-                        obj.PvDisableImg.Visibility = Visibility.Hidden;
+                        ctl.PvDisableImg.Visibility = Visibility.Hidden;
 
-                        obj.PvRec.Fill = obj._lineEnableBrush;
-                        obj.PvPart.Fill = obj._solarEnableBrush;
+                        ctl.PvRec.Fill = ctl._lineEnableBrush;
+                        ctl.PvPart.Fill = ctl._solarEnableBrush;
 
-                        obj.SwitchWarringStory(obj._pvWarring, true);
+                        ctl.SwitchWarringStory(ctl._pvWarring, true);
 
                         break;
                 }
@@ -322,43 +322,43 @@ namespace CALMENO.Controls
 
         private static void OnAcStateChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            VarDeviceStruPvAc? obj = d as VarDeviceStruPvAc;
+            VarDeviceStruPvAc? ctl = d as VarDeviceStruPvAc;
 
-            if (obj != null
+            if (ctl != null
                 && e.OldValue is PartState oldState && e.NewValue is PartState newState
                 && oldState != newState)
             {
                 switch (newState)
                 {
                     case PartState.Connected:
-                        obj.AcDisableImg.Visibility = Visibility.Hidden;
+                        ctl.AcDisableImg.Visibility = Visibility.Hidden;
 
-                        if (obj._storyFlg[obj._acWarring])
-                            obj.SwitchWarringStory(obj._acWarring, false);
+                        if (ctl._storyFlg[ctl._acWarring])
+                            ctl.SwitchWarringStory(ctl._acWarring, false);
 
-                        obj.AcRec.Fill = obj._lineEnableBrush;
-                        obj.AcPart.Fill = obj._solarEnableBrush;
+                        ctl.AcRec.Fill = ctl._lineEnableBrush;
+                        ctl.AcPart.Fill = ctl._solarEnableBrush;
                         break;
                     case PartState.Disconnected:
-                        obj.AcDisableImg.Visibility = Visibility.Visible;
+                        ctl.AcDisableImg.Visibility = Visibility.Visible;
 
-                        obj.AcRec.Fill = obj._lineDisableBrush;
-                        obj.AcPart.Fill = obj._solarDisableBrush;
+                        ctl.AcRec.Fill = ctl._lineDisableBrush;
+                        ctl.AcPart.Fill = ctl._solarDisableBrush;
 
-                        if (obj._storyFlg[obj._acWarring])
-                            obj.SwitchWarringStory(obj._acWarring, false);
+                        if (ctl._storyFlg[ctl._acWarring])
+                            ctl.SwitchWarringStory(ctl._acWarring, false);
 
                         break;
                     // The AC side also uses the solar brushes for its part fill, the same as the
                     // PV side.
                     case PartState.Warning:
-                        obj.AcDisableImg.Visibility = Visibility.Hidden;
+                        ctl.AcDisableImg.Visibility = Visibility.Hidden;
 
-                        obj.AcRec.Fill = obj._lineEnableBrush;
-                        obj.AcPart.Fill = obj._solarEnableBrush;
+                        ctl.AcRec.Fill = ctl._lineEnableBrush;
+                        ctl.AcPart.Fill = ctl._solarEnableBrush;
 
-                        if (!obj._storyFlg[obj._acWarring])
-                            obj.SwitchWarringStory(obj._acWarring, true);
+                        if (!ctl._storyFlg[ctl._acWarring])
+                            ctl.SwitchWarringStory(ctl._acWarring, true);
 
                         break;
                 }
