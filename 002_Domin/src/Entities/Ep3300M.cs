@@ -288,13 +288,13 @@ namespace Domin.Entities
         /// </summary>
         protected override void Parse()
         {
-            WorkStateStr = Helper.ModbusValueConvter((int)WorkState, WorkStateArr, false);
-            BuzzerStateStr = Helper.ModbusValueConvter((int)BuzzerState, BuzzerStateArr, false);
+            WorkStateStr = Helper.ModbusValueConvter(WorkState, WorkStateArr, false);
+            BuzzerStateStr = Helper.ModbusValueConvter(BuzzerState, BuzzerStateArr, false);
             // Code 0 means no fault and gives empty text rather than a table lookup.
-            SystemFault = SystemFaultID == 0 ? string.Empty : Helper.ModbusValueConvter((int)SystemFaultID, SystemFaultArr, false);
+            SystemFault = SystemFaultID == 0 ? string.Empty : Helper.ModbusValueConvter(SystemFaultID, SystemFaultArr, false);
             // Alarms are a bit field.
-            SystemAlarm = SystemAlarmID == 0 ? string.Empty : Helper.ModbusValueConvter((int)SystemAlarmID, SystemWarnningArr, true);
-            GridStateStr = Helper.ModbusValueConvter((int)GridState, GridStateArr, false);
+            SystemAlarm = SystemAlarmID == 0 ? string.Empty : Helper.ModbusValueConvter(SystemAlarmID, SystemWarnningArr, true);
+            GridStateStr = Helper.ModbusValueConvter(GridState, GridStateArr, false);
             // A five-digit version such as 12345 reads "166-00123-45"; shorter ones as the number.
             SoftwareVersionStr = SoftwareVersion.ToString().Length == 5 ? "166-00" + SoftwareVersion.ToString().Substring(0, 3) + "-" + SoftwareVersion.ToString().Substring(3, 2) : SoftwareVersion.ToString();
         }

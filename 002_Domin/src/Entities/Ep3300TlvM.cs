@@ -392,14 +392,14 @@ namespace Domin.Entities
         /// </summary>
         protected override void Parse()
         {
-            WorkStateStr = Helper.ModbusValueConvter((int)WorkState, WorkStateArr, false);
-            BuzzerStateStr = Helper.ModbusValueConvter((int)BuzzerState, BuzzerStateArr, false);
+            WorkStateStr = Helper.ModbusValueConvter(WorkState, WorkStateArr, false);
+            BuzzerStateStr = Helper.ModbusValueConvter(BuzzerState, BuzzerStateArr, false);
             // Code 0 means no fault and gives empty text rather than a table lookup.
-            SystemFault = SystemFaultID==0?string.Empty: Helper.ModbusValueConvter((int)SystemFaultID, SystemFaultArr, false);
+            SystemFault = SystemFaultID==0?string.Empty: Helper.ModbusValueConvter(SystemFaultID, SystemFaultArr, false);
             // Alarms are the only code converted with true as the last argument, unlike the other
             // lookups.
-            SystemAlarm = SystemAlarmID == 0 ? string.Empty : Helper.ModbusValueConvter((int)SystemAlarmID, SystemWarnningArr, true);
-            GridStateStr = Helper.ModbusValueConvter((int)GridState, GridStateArr, false);
+            SystemAlarm = SystemAlarmID == 0 ? string.Empty : Helper.ModbusValueConvter(SystemAlarmID, SystemWarnningArr, true);
+            GridStateStr = Helper.ModbusValueConvter(GridState, GridStateArr, false);
             // Only a five-digit version gets the prefix form. For example, 12345 becomes
             // "166-0012345"... more exactly "166-00123-45": the prefix, then the first three
             // digits, a dash, and the last two digits. Values below 10000 are shown as the plain
