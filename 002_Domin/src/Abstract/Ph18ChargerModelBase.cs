@@ -31,17 +31,17 @@ namespace Domin.Abstract
             base.Parse();
             try
             {
-                ChargerWorkstateStr = Infrastructure.Helper.ModbusValueConvter((int?)ChargerWorkstate, ChargerWorkstateArr, false);
-                ChargingStateStr = Infrastructure.Helper.ModbusValueConvter((int?)ChargingState, ChargingStateArr, false);
-                MpptStateStr = Infrastructure.Helper.ModbusValueConvter((int?)MpptState, MpptStateArr, false);
-                BatteryRelayStr = Infrastructure.Helper.ModbusValueConvter((int?)BatteryRelay, IsConnect, false);
-                PVRelayStr = Infrastructure.Helper.ModbusValueConvter((int?)PVRelay, IsConnect, false);
+                ChargerWorkstateStr = Infrastructure.Helper.ModbusValueConvter(ChargerWorkstate, ChargerWorkstateArr, false);
+                ChargingStateStr = Infrastructure.Helper.ModbusValueConvter(ChargingState, ChargingStateArr, false);
+                MpptStateStr = Infrastructure.Helper.ModbusValueConvter(MpptState, MpptStateArr, false);
+                BatteryRelayStr = Infrastructure.Helper.ModbusValueConvter(BatteryRelay, IsConnect, false);
+                PVRelayStr = Infrastructure.Helper.ModbusValueConvter(PVRelay, IsConnect, false);
                 // The high register counts thousands and the low one adds the rest: high 12 and low
                 // 345 give "12345 KWH".
                 AccumulatedPVPower = $"{AccumulatedPVPowerHigh * 1000 + AccumulatedPVPowerLow} KWH";
                 AccumulatedTime = new TimeSpan(AccumulatedDay, AccumulatedHour, AccumulatedMinute, 0).ToString();
-                ChgErrorMessageStr = Infrastructure.Helper.ModbusValueConvter((int?)ChgErrorMessage, ChgErrorMessageArr, true);
-                ChgWarningMessageStr = Infrastructure.Helper.ModbusValueConvter((int?)ChgWarningMessage, ChgWarnMessageArr, true);
+                ChgErrorMessageStr = Infrastructure.Helper.ModbusValueConvter(ChgErrorMessage, ChgErrorMessageArr, true);
+                ChgWarningMessageStr = Infrastructure.Helper.ModbusValueConvter(ChgWarningMessage, ChgWarnMessageArr, true);
             }
             catch (Exception e)
             {

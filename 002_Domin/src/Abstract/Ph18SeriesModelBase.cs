@@ -101,19 +101,19 @@ namespace Domin.Abstract
         {
             try
             {
-                WorkStateStr = Infrastructure.Helper.ModbusValueConvter((int?)WorkState, WorkStateArr, false);
-                InverterRelayStateStr = Infrastructure.Helper.ModbusValueConvter((int?)InverterRelayState, IsConnect, false);
-                GridRelayStateStr = Infrastructure.Helper.ModbusValueConvter((int?)GridRelayState, IsConnect, false);
-                LoadRelayStateStr = Infrastructure.Helper.ModbusValueConvter((int?)LoadRelayState, IsConnect, false);
-                NLineRelayStateStr = Infrastructure.Helper.ModbusValueConvter((int?)NLineRelayState, IsConnect, false);
-                DCRelayStateStr = Infrastructure.Helper.ModbusValueConvter((int?)DCRelayState, IsConnect, false);
-                EarthRelayStateStr = Infrastructure.Helper.ModbusValueConvter((int?)EarthRelayState, IsConnect, false);
+                WorkStateStr = Infrastructure.Helper.ModbusValueConvter(WorkState, WorkStateArr, false);
+                InverterRelayStateStr = Infrastructure.Helper.ModbusValueConvter(InverterRelayState, IsConnect, false);
+                GridRelayStateStr = Infrastructure.Helper.ModbusValueConvter(GridRelayState, IsConnect, false);
+                LoadRelayStateStr = Infrastructure.Helper.ModbusValueConvter(LoadRelayState, IsConnect, false);
+                NLineRelayStateStr = Infrastructure.Helper.ModbusValueConvter(NLineRelayState, IsConnect, false);
+                DCRelayStateStr = Infrastructure.Helper.ModbusValueConvter(DCRelayState, IsConnect, false);
+                EarthRelayStateStr = Infrastructure.Helper.ModbusValueConvter(EarthRelayState, IsConnect, false);
 
                 // Both error words are decoded and joined into one InverterErr text.
-                var errStr1 = Infrastructure.Helper.ModbusValueConvter((int?)ErrorMessage1, InvErr1Arr, true);
-                var errStr2 = Infrastructure.Helper.ModbusValueConvter((int?)ErrorMessage2, InvErr2Arr, true);
+                var errStr1 = Infrastructure.Helper.ModbusValueConvter(ErrorMessage1, InvErr1Arr, true);
+                var errStr2 = Infrastructure.Helper.ModbusValueConvter(ErrorMessage2, InvErr2Arr, true);
                 InverterErr = Infrastructure.Helper.CombineString(new string[] { errStr1, errStr2 }, Environment.NewLine);
-                InverterWarn = Infrastructure.Helper.ModbusValueConvter((int?)WarningMessage1, InvWarn1Arr, true);
+                InverterWarn = Infrastructure.Helper.ModbusValueConvter(WarningMessage1, InvWarn1Arr, true);
             }
             catch (Exception e)
             {
