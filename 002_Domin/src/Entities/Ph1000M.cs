@@ -163,7 +163,7 @@ namespace Domin.Entities
             // PV flow is shown only when PV power is positive and the part is Normal or Activated.
             // Activated can only arrive here carried over from the previous state through the band
             // branch. A null power gives Noactive.
-            deviceData.PvCur = (int?)PvPower > 0 && (deviceData.PvState == PartState.Normal || deviceData.PvState == PartState.Activated) ? CurState.Alarm : CurState.Noactive;
+            deviceData.PvCur = PvPower > 0 && (deviceData.PvState == PartState.Normal || deviceData.PvState == PartState.Activated) ? CurState.Alarm : CurState.Noactive;
 
 
             //Utility
@@ -182,11 +182,11 @@ namespace Domin.Entities
 
             // A positive grid power maps to Active and a negative one to Alarm, so the sign
             // chooses the flow direction shown. Zero or null gives Noactive.
-            if ((int?)GridPower > 0)
+            if (GridPower > 0)
             {
                 deviceData.AcCur = CurState.Active;
             }
-            else if ((int?)GridPower < 0)
+            else if (GridPower < 0)
             {
                 deviceData.AcCur = CurState.Alarm;
             }
@@ -196,7 +196,7 @@ namespace Domin.Entities
             }
 
             //Load
-            if ((int?)LoadPower >= 50)
+            if (LoadPower >= 50)
             {
                 deviceData.LoadState = PartState.Normal;
                 deviceData.LoadCur = CurState.Active;
@@ -223,11 +223,11 @@ namespace Domin.Entities
 
             // Battery power uses the opposite sign mapping from grid power. Positive maps to Alarm
             // and negative maps to Active.
-            if ((int?)BatteryPower > 0)
+            if (BatteryPower > 0)
             {
                 deviceData.BattCur = CurState.Alarm;
             }
-            else if ((int?)BatteryPower < 0)
+            else if (BatteryPower < 0)
             {
                 deviceData.BattCur = CurState.Active;
             }

@@ -46,7 +46,7 @@ namespace Domin.Entities
             {
                 deviceData.CoreState = PartState.Warning;
             }
-            deviceData.Soc = (int?)BatterySoc;
+            deviceData.Soc = BatterySoc;
 
             DevicesStates = deviceData;
         }
