@@ -282,10 +282,9 @@ namespace Domin.Entities
             get => _chargerWorkstate;
             set
             {
-                // The nullable values are compared as int? so that null compares equal to null and
-                // changes to or from null still raise the event. The other short-based setters
-                // below use the same pattern.
-                if ((int?)value == (int?)_chargerWorkstate) return;
+                // == on short? is lifted: null compares equal to null, and changes to or from null
+                // still raise the event. The other short-based setters below use the same pattern.
+                if (value == _chargerWorkstate) return;
                 _chargerWorkstate = value;
                 RaisePropertyChanged();
             }
@@ -359,7 +358,7 @@ namespace Domin.Entities
             get => _chargerPower;
             set
             {
-                if ((int?)value == (int?)_chargerPower)
+                if (value == _chargerPower)
                     return;
                 _chargerPower = value;
                 RaisePropertyChanged();
@@ -374,7 +373,7 @@ namespace Domin.Entities
             get => _radiatorTemp;
             set
             {
-                if ((int?)value == (int?)_radiatorTemp) return;
+                if (value == _radiatorTemp) return;
                 _radiatorTemp = value;
                 RaisePropertyChanged();
             }
@@ -388,7 +387,7 @@ namespace Domin.Entities
             get => _externalTemp;
             set
             {
-                if ((int?)value == (int?)_externalTemp) return;
+                if (value == _externalTemp) return;
                 _externalTemp = value;
                 RaisePropertyChanged();
             }
@@ -421,7 +420,7 @@ namespace Domin.Entities
             get => _battVolGrade;
             set
             {
-                if ((int?)value == (int?)_battVolGrade) return;
+                if (value == _battVolGrade) return;
                 _battVolGrade = value;
                 RaisePropertyChanged();
             }
@@ -478,7 +477,7 @@ namespace Domin.Entities
             get => _accumulatedDay;
             set
             {
-                if ((int?)value == (int?)_accumulatedDay) return;
+                if (value == _accumulatedDay) return;
                 _accumulatedDay = value;
                 RaisePropertyChanged();
             }
@@ -493,7 +492,7 @@ namespace Domin.Entities
             get => _accumulatedHour;
             set
             {
-                if ((int?)value == (int?)_accumulatedHour) return;
+                if (value == _accumulatedHour) return;
                 _accumulatedHour = value;
                 RaisePropertyChanged();
             }
@@ -508,7 +507,7 @@ namespace Domin.Entities
             get => _accumulatedMinute;
             set
             {
-                if ((int?)value == (int?)_accumulatedMinute) return;
+                if (value == _accumulatedMinute) return;
                 _accumulatedMinute = value;
                 RaisePropertyChanged();
             }
@@ -528,7 +527,7 @@ namespace Domin.Entities
             get => _soc;
             set
             {
-                if ((int?)value == (int?)_soc) return;
+                if (value == _soc) return;
                 _soc = value;
                 RaisePropertyChanged();
             }
