@@ -71,7 +71,7 @@ namespace Domin.Entities
         /// </summary>
         public static readonly Dictionary<short, string> BatteryVoltageGradeDic = new Dictionary<short, string>
         {
-            { (short)0, "Aotumatically detected" }, {(short)12, "12V"}, {(short)24, "24V"},{(short)36, "36V"},{(short)48, "48V"}
+            { 0, "Aotumatically detected" }, {12, "12V"}, {24, "24V"},{36, "36V"},{48, "48V"}
         };
         /// <summary>
         /// The register addresses listed here are 10002–10008, 10101–10126, and live

@@ -154,7 +154,7 @@ namespace Domin.Entities.AppUsed
             frame.Add(customFrame.SN );
 
             // Header
-            frame.Add((byte)0x0A);
+            frame.Add(0x0A);
 
             // Command
             frame.Add(Command);
