@@ -92,10 +92,10 @@ namespace Domin.Entities
             List<int> ids = [];
             var regex = new Regex("\\d+");
             // A null DeviceIds throws ArgumentNullException here.
-            var st = regex.Matches(DeviceIds);
-            foreach (Match s in st)
+            var matches = regex.Matches(DeviceIds);
+            foreach (Match match in matches)
             {
-                if (int.TryParse(s.Value, out int value) && value > 0 && value < 255)
+                if (int.TryParse(match.Value, out int value) && value > 0 && value < 255)
                 {
                     ids.Add(value);
                 }
