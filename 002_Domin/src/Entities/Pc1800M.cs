@@ -129,12 +129,12 @@ namespace Domin.Entities
             // ArrowFlag holds bit flags for the diagram arrows. When it is null, or its text does
             // not parse as a short, both current arrows are left at their default values and only
             // the part fill states are applied.
-            if (short.TryParse(ArrowFlag?.ToString(), out var num))
+            if (short.TryParse(ArrowFlag?.ToString(), out var flags))
             {
                 // The flag is expanded to a 16-character binary string. Characters 0 and 2 are
                 // indexed directly, so this relies on the helper's bit order and on it padding to
                 // the full width.
-                var binary = Helper.DecimalToBinary(num, 16);
+                var binary = Helper.DecimalToBinary(flags, 16);
                 states.PvCur = binary[0] == '1' ?  CurState.FlowAnim : CurState.Empty;
                 // The battery arrow uses FlowAnimRight, while the PV arrow uses the plain FlowAnim
                 // state.
