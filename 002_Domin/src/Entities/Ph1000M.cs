@@ -322,8 +322,8 @@ namespace Domin.Entities
                 var errmessage2 = Errormessage2?.ToString("X4") ?? "0000";
                 // Register 2 goes first, so it forms the upper 16 bits of the 32-bit fault word.
                 // For example, Errormessage2 = 0x0001 and Errormessage1 = 0x8000 give "00018000".
-                var erroRmessageint = errmessage2 + errmessage1;
-                ErrorMessage = Helper.ModbusValueConvter(erroRmessageint, ErrorMessageArr);
+                var errorMessageHex = errmessage2 + errmessage1;
+                ErrorMessage = Helper.ModbusValueConvter(errorMessageHex, ErrorMessageArr);
             }
 
             // This runs separately from the check above. When both words are zero it clears any
@@ -339,8 +339,8 @@ namespace Domin.Entities
             {
                 // Four hex digits cover the 16-bit warning word, matching the 16 entries of
                 // WarnningMessageArr.
-                var warningmessageInt = WarningMessage1.ToString("X4");
-                WarningMessage = Helper.ModbusValueConvter(warningmessageInt, WarnningMessageArr);
+                var warningMessageHex = WarningMessage1.ToString("X4");
+                WarningMessage = Helper.ModbusValueConvter(warningMessageHex, WarnningMessageArr);
             }
             else
             {

@@ -114,8 +114,8 @@ namespace Domin.Entities
             {
                 // Register 2 supplies the first four hex digits and register 1 the last four.
                 // Errormessage2 = 0x0001 and Errormessage1 = 0x0200 give "00010200".
-                var errorTempAscii = (tempError2.HasValue ? $"{tempError2:X4}" : "0000") + (tempError1.HasValue ? $"{tempError1:X4}" : "0000");
-                Error = ModbusValueConvter(errorTempAscii, ErrorMessageArr);
+                var errorMessageHex = (tempError2.HasValue ? $"{tempError2:X4}" : "0000") + (tempError1.HasValue ? $"{tempError1:X4}" : "0000");
+                Error = ModbusValueConvter(errorMessageHex, ErrorMessageArr);
             }
             if (tempError1 == 0 && tempError2 == 0)
             {
