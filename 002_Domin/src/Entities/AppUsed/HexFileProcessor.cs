@@ -46,8 +46,7 @@ namespace Domin.Entities.AppUsed
                 }
 
                 // Parse checksum
-                var checksum = Convert.ToInt32(bytes.Substring(8 + dataLength * 2, 2), 16);
-                record.Checksum = checksum;
+                record.Checksum = Convert.ToInt32(bytes.Substring(8 + dataLength * 2, 2), 16);
 
 
                 return record;
