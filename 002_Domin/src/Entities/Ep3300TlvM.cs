@@ -401,9 +401,8 @@ namespace Domin.Entities
             SystemAlarm = SystemAlarmID == 0 ? string.Empty : Helper.ModbusValueConvter(SystemAlarmID, SystemWarnningArr, true);
             GridStateStr = Helper.ModbusValueConvter(GridState, GridStateArr, false);
             // Only a five-digit version gets the prefix form. For example, 12345 becomes
-            // "166-0012345"... more exactly "166-00123-45": the prefix, then the first three
-            // digits, a dash, and the last two digits. Values below 10000 are shown as the plain
-            // number.
+            // "166-00123-45": the prefix, then the first three digits, a dash, and the last two
+            // digits. Values below 10000 are shown as the plain number.
             SoftwareVersionStr = SoftwareVersion.ToString().Length == 5 ? "166-00" + SoftwareVersion.ToString().Substring(0, 3) + "-" + SoftwareVersion.ToString().Substring(3, 2) : SoftwareVersion.ToString();
         }
 
