@@ -134,8 +134,8 @@ namespace Domin.Entities
             // becomes 0 or 1. PadLeft only pads and never cuts. A value above 0xFFFF therefore
             // yields more than 16 entries, and a negative one yields 32, since Convert.ToString
             // writes negatives as 32 binary digits.
-            var tempChgWorkFlag = Convert.ToString(INVerterFounctionEnable, 2).PadLeft(16, '0').ToCharArray();
-            INVerterFounctionEnableArr = tempChgWorkFlag.Select(c => c - '0').ToArray();
+            var enableBits = Convert.ToString(INVerterFounctionEnable, 2).PadLeft(16, '0').ToCharArray();
+            INVerterFounctionEnableArr = enableBits.Select(c => c - '0').ToArray();
             // Reversing puts bit 0 at index 0, so a register value of 5 gives 1, 0, 1 followed by
             // zeros. Anything indexing INVerterFounctionEnableArr by bit number depends on this
             // step.
