@@ -34,7 +34,7 @@ namespace Tests.Domain
         public void CommandFramePadsItsDataToAMultipleOfFour()
         {
             byte[] data = Enumerable.Range(1, 13).Select(i => (byte)i).ToArray();
-            byte[] frame = HexFlasher.ParseCommandFrame(new CustomFrame { SN = 4, BaseAddress = 0x0800 }, 0x01, 0x10, data);
+            byte[] frame = HexFlasher.BuildCommandFrame(new CustomFrame { SN = 4, BaseAddress = 0x0800 }, 0x01, 0x10, data);
             Assert.Equal(new byte[] { 4, 0x0A, 1, 20, 0x08, 0x00, 0x00, 0x10 }.Concat(data).Concat(new byte[] { 0xFF, 0xFF, 0xFF }), frame);
         }
 

@@ -23,8 +23,8 @@ namespace Tests.Domain
             var image = new CustomFrame { SN = 4, Type = (byte)RegisterType.ARM, BaseAddress = 0x0800 };
             var frames = new List<byte[]>
             {
-                HexFlasher.CalculateCrc16WithData(HexFlasher.ParseCommandFrame(image, 1, 0x0000, new byte[] { 1, 2, 3, 4 })),
-                HexFlasher.CalculateCrc16WithData(HexFlasher.ParseCommandFrame(image, 1, 0x0004, new byte[] { 5, 6 }))
+                HexFlasher.CalculateCrc16WithData(HexFlasher.BuildCommandFrame(image, 1, 0x0000, new byte[] { 1, 2, 3, 4 })),
+                HexFlasher.CalculateCrc16WithData(HexFlasher.BuildCommandFrame(image, 1, 0x0004, new byte[] { 5, 6 }))
             };
             var progress = new List<int>();
 

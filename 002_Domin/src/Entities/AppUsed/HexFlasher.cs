@@ -146,7 +146,7 @@ namespace Domin.Entities.AppUsed
         /// Layout: SN, 0x0A, Command, length, BaseAddress high/low, Address high/low, then data
         /// padded with 0xFF. No CRC is appended here.
         /// </summary>
-        public static byte[] ParseCommandFrame(CustomFrame customFrame, byte Command, int Address, byte[] data)
+        public static byte[] BuildCommandFrame(CustomFrame customFrame, byte Command, int Address, byte[] data)
         {
             List<byte> frame = new List<byte>();
 

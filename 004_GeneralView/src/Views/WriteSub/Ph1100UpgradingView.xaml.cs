@@ -86,7 +86,7 @@ namespace GeneralView.Views.WriteSub
                     foreach (var record in block.Value)
                     {
                         frames.Add(HexFlasher.CalculateCrc16WithData(
-                            HexFlasher.ParseCommandFrame(customFrame, WriteCommand, record.Address / addressUnitSize, record.Data)));
+                            HexFlasher.BuildCommandFrame(customFrame, WriteCommand, record.Address / addressUnitSize, record.Data)));
                     }
                 }
                 Progress.Maximum = frames.Count;
