@@ -1178,7 +1178,7 @@ namespace SolarMonitor
                                         {
                                             var serial1800Inverter = new Serial1800Inverter()
                                             {
-                                                DataContext = new Serial1800InverterVm(_selectedCourier as Courier, ((IModsView)_selectedItem.Content).Device, Ph1800M.AffectAddress),
+                                                DataContext = new Serial1800InverterVm(_selectedCourier, ((IModsView)_selectedItem.Content).Device, Ph1800M.AffectAddress),
                                                 Owner = _mainWindow
                                             };
                                             serial1800Inverter.ShowDialog();
