@@ -1004,7 +1004,7 @@ namespace SolarMonitor
         /// </summary>
         private void GetInverterState(TabItem selectedItem)
         {
-            if (selectedItem?.Content is IModsView tab1 && tab1.Device is Ph1000M ph1000M)
+            if (selectedItem?.Content is IModsView ph1000View && ph1000View.Device is Ph1000M ph1000M)
             {
                 switch (ph1000M.InverterRunStop)
                 {
@@ -1021,7 +1021,7 @@ namespace SolarMonitor
                         break;
                 }
             }
-            else if (selectedItem?.Content is IModsView tab2 && tab2.Device is Ph1100M ph1100M)
+            else if (selectedItem?.Content is IModsView ph1100View && ph1100View.Device is Ph1100M ph1100M)
             {
                 switch (ph1100M.InverterRunStop)
                 {
@@ -1038,7 +1038,7 @@ namespace SolarMonitor
                         break;
                 }
             }
-            else if (selectedItem?.Content is IModsView os5000 && os5000.Device is Ph5000M ph5000M)
+            else if (selectedItem?.Content is IModsView ph5000View && ph5000View.Device is Ph5000M ph5000M)
             {
                 switch (ph5000M.InverterRunStop)
                 {
