@@ -1120,14 +1120,14 @@ namespace SolarMonitor
                         }
                     case DeviceType.Ph1800:
                         {
-                            if (_selectedItem.Content is IModsView o1800)
+                            if (_selectedItem.Content is IModsView mv)
                                 switch (idx)
                                 {
                                     case "1":
                                         {
                                             var ph1800Charger = new Ph1800Charger
                                             {
-                                                DataContext = new CommonWriteVm(_selectedCourier, o1800.Device, Ph1800M.AffectAddress),
+                                                DataContext = new CommonWriteVm(_selectedCourier, mv.Device, Ph1800M.AffectAddress),
                                                 Owner = _mainWindow
                                             };
                                             ph1800Charger.ShowDialog();
@@ -1138,7 +1138,7 @@ namespace SolarMonitor
                                         {
                                             var ph1800Inverter = new Ph1800Inverter()
                                             {
-                                                DataContext = new Ph1800InverterVm(_selectedCourier, o1800.Device, Ph1800M.AffectAddress),
+                                                DataContext = new Ph1800InverterVm(_selectedCourier, mv.Device, Ph1800M.AffectAddress),
                                                 Owner = _mainWindow
                                             };
                                             ph1800Inverter.ShowDialog();
@@ -1147,13 +1147,13 @@ namespace SolarMonitor
 
                                     case "3":
                                         {
-                                            writeData = new WriteData((byte)o1800.Device.DeviceId, 20213, 1);
+                                            writeData = new WriteData((byte)mv.Device.DeviceId, 20213, 1);
                                         }
                                         break;
 
                                     case "4":
                                         {
-                                            writeData = new WriteData((byte)o1800.Device.DeviceId, 20214, 1);
+                                            writeData = new WriteData((byte)mv.Device.DeviceId, 20214, 1);
                                         }
                                         break;
                                 }
