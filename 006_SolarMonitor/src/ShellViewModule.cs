@@ -1566,9 +1566,9 @@ namespace SolarMonitor
                                 // The device id comes from the tab header. Ranks 4, 5 and 6 write
                                 // the single value 1 to registers 32000, 32001 and 32002,
                                 // published through SendCommandToStorage.
-                                if (int.TryParse(match.Value, out var rx))
+                                if (int.TryParse(match.Value, out var deviceId))
                                 {
-                                    var viall = new ushort[] { 1 };
+                                    var values = new ushort[] { 1 };
                                     switch (rank)
                                     {
                                         case 1:
@@ -1580,15 +1580,15 @@ namespace SolarMonitor
                                             break;
 
                                         case 4:
-                                            writeData = new WriteData((byte)rx, 32000, 0, viall);
+                                            writeData = new WriteData((byte)deviceId, 32000, 0, values);
                                             break;
 
                                         case 5:
-                                            writeData = new WriteData((byte)rx, 32001, 0, viall);
+                                            writeData = new WriteData((byte)deviceId, 32001, 0, values);
                                             break;
 
                                         case 6:
-                                            writeData = new WriteData((byte)rx, 32002, 0, viall);
+                                            writeData = new WriteData((byte)deviceId, 32002, 0, values);
                                             break;
                                     }
                                 }
