@@ -1359,10 +1359,10 @@ namespace SolarMonitor
                                         break;
 
                                     case 2:
-                                        var vm22 = new Ph1100Rank2Vm(ph1100M, ph1100M.DeviceId, ph1100M.DeviceId, null, Ph1100M.RegisterAddressWR, _selectedCourier.PortName);
+                                        var vm2 = new Ph1100Rank2Vm(ph1100M, ph1100M.DeviceId, ph1100M.DeviceId, null, Ph1100M.RegisterAddressWR, _selectedCourier.PortName);
                                         var p2 = new Ph1100Rank2View()
                                         {
-                                            DataContext = vm22,
+                                            DataContext = vm2,
                                             Title = $"{DeviceType.Ph1100} inverter setting",
                                             Owner = _mainWindow
                                         };
@@ -1904,9 +1904,9 @@ namespace SolarMonitor
                 if (_selectedCourier == null || _selectedItem == null) return;
 
                 var regex = new Regex(@"\d+");
-                Match match1 = regex.Match(_selectedItem.Header.ToString());
+                Match match = regex.Match(_selectedItem.Header.ToString());
 
-                if (int.TryParse(match1.Value, out var id))
+                if (int.TryParse(match.Value, out var id))
                 {
                     _modelConverter.SetTriggersValue(ModelConvertTrigger.AutoTest_Ph1000_Run);
 
