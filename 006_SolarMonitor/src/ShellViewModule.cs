@@ -386,7 +386,7 @@ namespace SolarMonitor
         /// Working courier, shows pending write results, and passes the shown device on to the
         /// model converter and to PortsObject subscribers.
         /// </summary>
-        private void MainWorker_RunWorkerCompleted()
+        private void ReconcilePorts()
         {
             _isHandler = false;
             try
@@ -637,7 +637,7 @@ namespace SolarMonitor
                 // cleared for the duration of that call.
                 if (_isHandler)
                 {
-                    MainWorker_RunWorkerCompleted();
+                    ReconcilePorts();
                 }
             }
             catch (Exception ex)
@@ -718,7 +718,7 @@ namespace SolarMonitor
                         foreach (DeviceModelBase d in _selectedCourier.Devices)
                         {
                             // The header format "Id:{DeviceId}" is relied on elsewhere.
-                            // MainWorker_RunWorkerCompleted, DeviceSetting and AutoTest take the
+                            // ReconcilePorts, DeviceSetting and AutoTest take the
                             // first run of digits from it as the device id. For example, "Id:12"
                             // gives 12. Changing the format breaks those lookups.
                             var item = new TabItem
