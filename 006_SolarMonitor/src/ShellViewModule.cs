@@ -71,7 +71,7 @@ namespace SolarMonitor
         /// True when the timer may run the reconcile step; it is false only while that step runs,
         /// and the finally block always restores it.
         /// </summary>
-        private bool _isHandler = true;
+        private bool _canReconcile = true;
         /// <summary>
         /// Counts ticks during which Err is non-empty; it is reset to 0 when Err is cleared.
         /// </summary>
@@ -388,7 +388,7 @@ namespace SolarMonitor
         /// </summary>
         private void ReconcilePorts()
         {
-            _isHandler = false;
+            _canReconcile = false;
             try
             {
                 string[] curPorts = SerialPort.GetPortNames();// 获取当前串口
@@ -501,7 +501,7 @@ namespace SolarMonitor
             }
             finally
             {
-                _isHandler = true;
+                _canReconcile = true;
             }
         }
 
@@ -633,9 +633,9 @@ namespace SolarMonitor
                         Err = string.Empty;
                     }
                 }
-                // Skips the reconcile while a previous call has not finished; _isHandler is
+                // Skips the reconcile while a previous call has not finished; _canReconcile is
                 // cleared for the duration of that call.
-                if (_isHandler)
+                if (_canReconcile)
                 {
                     ReconcilePorts();
                 }
