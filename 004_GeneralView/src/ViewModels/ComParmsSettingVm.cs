@@ -89,10 +89,9 @@ namespace GeneralView.ViewModels
             {
                 foreach (var info in CommParamses)
                 {
-                    var o = PmEntities.DefaultParamses.FirstOrDefault(p => p.ProtocolType == info.ProtocolType);
-                    // The arguments are in copy order: values are read from the default o and
-                    // written into info, whatever the parameter names say.
-                    if (o != null) Copy(o, info, "Id");
+                    var defaults = PmEntities.DefaultParamses.FirstOrDefault(p => p.ProtocolType == info.ProtocolType);
+                    // Values are read from the defaults and written into info.
+                    if (defaults != null) Copy(defaults, info, "Id");
 
                     _unit.CommParamsRepository.Update(info);
                 }
@@ -114,18 +113,18 @@ namespace GeneralView.ViewModels
         /// Copies same-named properties from the first argument onto the second, skipping the names
         /// listed. A property missing on the first argument sets null on the second.
         /// </summary>
-        private void Copy(object target, object source, params string[] exceptPropertis)
+        private void Copy(object source, object target, params string[] exceptPropertis)
         {
             if (target == null || source == null) throw new NullReferenceException();
 
-            var sourceType = source.GetType();
-            var targetPropertis = target.GetType().GetProperties();
-            foreach (var info in from p in sourceType.GetProperties()
+            var targetType = target.GetType();
+            var sourcePropertis = source.GetType().GetProperties();
+            foreach (var info in from p in targetType.GetProperties()
                 where !exceptPropertis.Contains(p.Name)
                 select p)
             {
-                var value = targetPropertis.FirstOrDefault(p => p.Name == info.Name)?.GetValue(target);
-                info.SetValue(source, value);
+                var value = sourcePropertis.FirstOrDefault(p => p.Name == info.Name)?.GetValue(source);
+                info.SetValue(target, value);
             }
         }
     }
