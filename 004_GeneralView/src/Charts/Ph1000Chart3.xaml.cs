@@ -93,7 +93,7 @@ namespace GeneralView.Charts
                         double x4 = instance.ConvertVoltageToX(UserControl.V4);
                         // This is a vertical position, not a horizontal one: 150 plus 2.5 per
                         // unit, so a VStart of 0 starts at 150 and 30 starts at 225.
-                        double xStart = 150 + 2.5 * UserControl.VStart;
+                        double yStart = 150 + 2.5 * UserControl.VStart;
 
                         // A fresh NumberFormatInfo always uses "." as the decimal mark, which
                         // Geometry.Parse needs; a culture with a "," mark would break the path
@@ -106,7 +106,7 @@ namespace GeneralView.Charts
                         // The thresholds set the horizontal corners, while the heights 75, 150,
                         // 150 and 225 are fixed; the thresholds are joined in order, so any out of
                         // order make the line double back.
-                        UserControl.Curve.Data = Geometry.Parse("M 40 " + xStart.ToString(new NumberFormatInfo()) + " L " + x1String + " 75 L " + x2String + " 150 L " + x3String + " 150 L " + x4String + " 225");
+                        UserControl.Curve.Data = Geometry.Parse("M 40 " + yStart.ToString(new NumberFormatInfo()) + " L " + x1String + " 75 L " + x2String + " 150 L " + x3String + " 150 L " + x4String + " 225");
                         // Each gridline is a vertical line at its threshold, from 260 up to 50.
                         UserControl.Gridline1.Data = Geometry.Parse("M " + x1String + " 260 L " + x1String + " 50");
                         UserControl.Gridline2.Data = Geometry.Parse("M " + x2String + " 260 L " + x2String + " 50");

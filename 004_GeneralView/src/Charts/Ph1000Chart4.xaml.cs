@@ -82,12 +82,12 @@ namespace GeneralView.Charts
 
                         // The last segment ends at horizontal position 250, at height 70 for a
                         // positive value and 230 otherwise.
-                        double y = 250;
-                        double yt = uc.V4 > 0 ? 70 : 230;
+                        double x5 = 250;
+                        double y5 = uc.V4 > 0 ? 70 : 230;
                         // Invariant culture keeps a dot as the decimal separator; a comma from the
                         // user's culture would be read by Geometry.Parse as a separator and shift
                         // the coordinates.
-                        string p = $"M {x1.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y1.ToString(System.Globalization.CultureInfo.InvariantCulture)} L {x2.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y2.ToString(System.Globalization.CultureInfo.InvariantCulture)} L {x3.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y3.ToString(System.Globalization.CultureInfo.InvariantCulture)} L {x4.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y4.ToString(System.Globalization.CultureInfo.InvariantCulture)} L {y.ToString(System.Globalization.CultureInfo.InvariantCulture)} {yt.ToString(System.Globalization.CultureInfo.InvariantCulture)}";
+                        string p = $"M {x1.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y1.ToString(System.Globalization.CultureInfo.InvariantCulture)} L {x2.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y2.ToString(System.Globalization.CultureInfo.InvariantCulture)} L {x3.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y3.ToString(System.Globalization.CultureInfo.InvariantCulture)} L {x4.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y4.ToString(System.Globalization.CultureInfo.InvariantCulture)} L {x5.ToString(System.Globalization.CultureInfo.InvariantCulture)} {y5.ToString(System.Globalization.CultureInfo.InvariantCulture)}";
 
                         uc.ChartPath.Data = Geometry.Parse(p);
                     }
