@@ -46,7 +46,7 @@ namespace GeneralView.ViewModels
             }
             // Keeps a separate copy of the device as the baseline, so later changes to the
             // caller's object do not change what Confirm compares against.
-            Device = (T)(object)Helper.Copy<T>(device);
+            Device = Helper.Copy<T>(device);
             ChargerId = chargerId;
             InverterterId = inverterId;
             ChargerLevel1Address = chargerAddress;
