@@ -60,8 +60,6 @@ namespace GeneralView.ViewModels
             set
             {
                 _popupResult = value;
-                // Only reads the stored setting; the new value reaches Settings only in Confirm.
-                var _ = Settings.Default.WriteResultPopup;
                 RaisePropertyChanged();
             }
         }

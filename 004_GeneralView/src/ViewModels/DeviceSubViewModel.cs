@@ -90,8 +90,7 @@ namespace GeneralView.ViewModels
 
         private void SetAddressValue(T device)
         {
-            var vm = device.GetType();
-            var info = vm.GetProperties();
+            var info = device.GetType().GetProperties();
             foreach (var i in info)
             {
                 var attributes = i.GetCustomAttributes(typeof(ModbusAttribute), false);
@@ -104,8 +103,7 @@ namespace GeneralView.ViewModels
                         if ((ChargerLevel1Address?.Contains(attr.Address) ?? false) ||
                             (InverterLevel1Address?.Contains(attr.Address) ?? false))
                         {
-                            var o = i.GetValue(device, null);
-                            AddressValue[attr.Address] = o;
+                            AddressValue[attr.Address] = i.GetValue(device, null);
                         }
                     }
                 }
@@ -126,8 +124,7 @@ namespace GeneralView.ViewModels
             try
             {
                 BeforeConfirm();
-                var vm = Device;
-                var info = vm.GetType().GetProperties();
+                var info = Device.GetType().GetProperties();
                 var dataToWirte = new List<WriteData>();
                 var errorMessage = new StringBuilder();
                 foreach (var i in info)

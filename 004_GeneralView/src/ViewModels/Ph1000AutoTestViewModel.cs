@@ -305,8 +305,7 @@ namespace GeneralView.ViewModels
                     var modAttr = attrs as ModbusAttribute;
                     if (modAttr !=null && addrs.Contains(modAttr.Address))
                     {
-                        var pV = p.GetValue(obj, null)?.ToString();
-                        res[modAttr.Address] = pV;
+                        res[modAttr.Address] = p.GetValue(obj, null)?.ToString();
                     }
                 }
             }
