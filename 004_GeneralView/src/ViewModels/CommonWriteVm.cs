@@ -147,10 +147,10 @@ namespace GeneralView.ViewModels
                         // or set by the view are written.
                         if (_addressValue.ContainsKey(attribute.Address) && _addressValue[attribute.Address] != null)
                         {
-                            object tep = p.GetValue(Device, null);
+                            object originalValue = p.GetValue(Device, null);
                             // Only values that differ from the device's current property value are
                             // sent; unchanged fields cause no traffic.
-                            if (tep == null || !tep.Equals(_addressValue[attribute.Address])) //给不为空
+                            if (originalValue == null || !originalValue.Equals(_addressValue[attribute.Address])) //给不为空
                             {
                                 object value = _addressValue[attribute.Address];
                                 string name = nameAttr == null ? p.Name : nameAttr.Name;
