@@ -251,9 +251,9 @@ namespace GeneralView.ViewModels
             return collection;
         }
 
-        private bool CheckDistinguish(Type type, string disitinguish, out PropertyInfo io)
+        private bool CheckDistinguish(Type type, string disitinguish, out PropertyInfo info)
         {
-            io = null;
+            info = null;
             if (string.IsNullOrEmpty(disitinguish)) return false;
 
             var haveProperty = false;
@@ -263,7 +263,7 @@ namespace GeneralView.ViewModels
                 if (property.Name == disitinguish)
                 {
                     haveProperty = true;
-                    io = property;
+                    info = property;
                     break;
                 }
 
