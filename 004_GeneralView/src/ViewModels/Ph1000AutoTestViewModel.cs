@@ -212,10 +212,10 @@ namespace GeneralView.ViewModels
         /// </summary>
         private bool CanExport(ObservableCollection<Ph1000AutoTestResult> results, List<string> steps)
         {
-            var ss = results.Select(p => p.Name).ToList();
+            var names = results.Select(p => p.Name).ToList();
             foreach (var step in steps)
             {
-                if(!ss.Contains(step))
+                if(!names.Contains(step))
                     return false;
             }
 
@@ -255,7 +255,7 @@ namespace GeneralView.ViewModels
                             // are frequency at 0.01 Hz. For example, a raw 2530 gives 253 V or
                             // 25.3 Hz.
                             var unit = step ==1 || step ==2 || step ==5 || step ==6 ? "V" : "Hz";
-                            var resnum = unit == "V" ? 0.1 : 0.01;
+                            var resolution = unit == "V" ? 0.1 : 0.01;
 
                             
                             // If any of the four registers is missing or non-numeric, the result
@@ -264,9 +264,9 @@ namespace GeneralView.ViewModels
                                                                         && int.TryParse(dic[0x62FD], out int rVal) &&
                                                                         int.TryParse(dic[0x62FE], out int rTime))
                             {
-                                result.ThreValue = $"{tVal * resnum:0.##} {unit}";
+                                result.ThreValue = $"{tVal * resolution:0.##} {unit}";
                                 result.ThreTime = $"{tTime} ms";
-                                result.ReadingValue = $"{rVal * resnum:0.##} {unit}";
+                                result.ReadingValue = $"{rVal * resolution:0.##} {unit}";
                                 result.ReadingTime = $"{rTime} ms";
                                 result.Result = _testResults[device.TestStatus];
                             }
@@ -364,7 +364,7 @@ namespace GeneralView.ViewModels
             if (int.TryParse(s, out int step))
             {
 
-                var ea = _ea.GetEvent<SentPh1000TestMod>();
+                var testModEvent = _ea.GetEvent<SentPh1000TestMod>();
                 Ph1000M device = new Ph1000M
                 {
                     TestStep = (short)step ,TimeCount = (short)(step*100),VfValue = (short)(step*200),VfDefaultValue = (short)(step*300),VfDefaultProtectTime =( short)(step*400),
@@ -372,7 +372,7 @@ namespace GeneralView.ViewModels
                 };
                 device.DeviceId = 10;
                 device.EnableSpi = 1;
-                ea.Publish(device);
+                testModEvent.Publish(device);
             }
         });
     }
