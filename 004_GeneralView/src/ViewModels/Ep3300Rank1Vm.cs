@@ -154,8 +154,8 @@ namespace GeneralView.ViewModels
             ushort[] data = new ushort[] { 1 };
             // Writes the value 1 to register 32000 on the port. The window closes right after
             // publishing, without waiting for any reply.
-            var dataStr1 = new WriteData(10, 32000, 0, data);
-            EventAggregator.GetEvent<SendCommandToStorage>().Publish(new KeyValuePair<string, List<WriteData>>(PortName, new List<WriteData> { dataStr1 }));
+            var command = new WriteData(10, 32000, 0, data);
+            EventAggregator.GetEvent<SendCommandToStorage>().Publish(new KeyValuePair<string, List<WriteData>>(PortName, new List<WriteData> { command }));
             Close();
         }
 
@@ -165,8 +165,8 @@ namespace GeneralView.ViewModels
         {
             ushort[] data = new ushort[] { 1 };
             // Same as Restore, but it targets register 32001.
-            var dataStr1 = new WriteData(10, 32001, 0, data);
-            EventAggregator.GetEvent<SendCommandToStorage>().Publish(new KeyValuePair<string, List<WriteData>>(PortName, new List<WriteData> { dataStr1 }));
+            var command = new WriteData(10, 32001, 0, data);
+            EventAggregator.GetEvent<SendCommandToStorage>().Publish(new KeyValuePair<string, List<WriteData>>(PortName, new List<WriteData> { command }));
             Close();
         }
 
