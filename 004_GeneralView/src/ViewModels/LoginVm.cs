@@ -24,13 +24,13 @@ namespace GeneralView.ViewModels
 
         /// <summary>
         /// </summary>
-        /// <param name="i"> default is 0</param>
+        /// <param name="userId"> default is 0</param>
         // ReSharper disable once MemberCanBePrivate.Global
-        public LoginVm(int i=0)
+        public LoginVm(int userId=0)
         {
             // Throws when no user has the given id, so the caller must handle a failed
             // construction.
-            var user = new UnitOfWork().UserRepository.Retrieve().ToArray().FirstOrDefault(p => p.Id == i);
+            var user = new UnitOfWork().UserRepository.Retrieve().ToArray().FirstOrDefault(p => p.Id == userId);
             if (user == null)
             {
                 throw new Exception("User error.");
