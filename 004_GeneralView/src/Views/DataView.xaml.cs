@@ -28,11 +28,11 @@ namespace GeneralView.Views
             ((dynamic)DataContext).ViewLoadedCommand.Execute(null);
         }
 
-        private void GetModType(Type obj)
+        private void GetModType(Type type)
         {
             // Only Ep3300M records get row counting.
-            bool rowCountable = typeof(Ep3300M) == obj;
-            Helper.DataGridColumnGenerate(obj, Grid, rowCountable);
+            bool rowCountable = typeof(Ep3300M) == type;
+            Helper.DataGridColumnGenerate(type, Grid, rowCountable);
         }
     }
 }
