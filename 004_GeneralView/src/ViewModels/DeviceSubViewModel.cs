@@ -91,9 +91,9 @@ namespace GeneralView.ViewModels
         private void SetAddressValue(T device)
         {
             var info = device.GetType().GetProperties();
-            foreach (var i in info)
+            foreach (var property in info)
             {
-                var attributes = i.GetCustomAttributes(typeof(ModbusAttribute), false);
+                var attributes = property.GetCustomAttributes(typeof(ModbusAttribute), false);
                 if (attributes.Length != 0)
                 {
                     foreach (ModbusAttribute attr in attributes)
@@ -103,7 +103,7 @@ namespace GeneralView.ViewModels
                         if ((ChargerLevel1Address?.Contains(attr.Address) ?? false) ||
                             (InverterLevel1Address?.Contains(attr.Address) ?? false))
                         {
-                            AddressValue[attr.Address] = i.GetValue(device, null);
+                            AddressValue[attr.Address] = property.GetValue(device, null);
                         }
                     }
                 }
@@ -127,16 +127,16 @@ namespace GeneralView.ViewModels
                 var info = Device.GetType().GetProperties();
                 var dataToWirte = new List<WriteData>();
                 var errorMessage = new StringBuilder();
-                foreach (var i in info)
+                foreach (var property in info)
                 {
-                    var attributes = i.GetCustomAttributes(typeof(ModbusAttribute), false);
+                    var attributes = property.GetCustomAttributes(typeof(ModbusAttribute), false);
                     if (attributes.Length != 0)
                     {
                         var displayAttribute =
-                            i.GetCustomAttributes(typeof(DisplayAttribute), false).FirstOrDefault() as
+                            property.GetCustomAttributes(typeof(DisplayAttribute), false).FirstOrDefault() as
                                 DisplayAttribute;
                         var limitationAttribute =
-                            i.GetCustomAttributes(typeof(ModbusValueScopeAttribute), false).FirstOrDefault() as
+                            property.GetCustomAttributes(typeof(ModbusValueScopeAttribute), false).FirstOrDefault() as
                                 ModbusValueScopeAttribute;
                         foreach (ModbusAttribute attr in attributes)
                         {
@@ -146,7 +146,7 @@ namespace GeneralView.ViewModels
                             {
                                 if (AddressValue[attr.Address] != null)
                                 {
-                                    var originalValue = i.GetValue(Device, null);
+                                    var originalValue = property.GetValue(Device, null);
                                     // Skips values equal to the baseline copy, so unchanged
                                     // registers are never sent. The comparison is type-sensitive,
                                     // so a string "5" never equals an int 5 and is always sent.
@@ -154,7 +154,7 @@ namespace GeneralView.ViewModels
                                         !originalValue.Equals(AddressValue[attr.Address]))
                                     {
                                         var propertyName = displayAttribute == null
-                                            ? i.Name
+                                            ? property.Name
                                             : displayAttribute.Name;
                                         if (double.TryParse(AddressValue[attr.Address].ToString(),
                                             out var value))
